@@ -1,0 +1,59 @@
+using UnityEngine;
+
+/// <summary>
+/// Moves the texture offset in fixed steps, iterationNumber times, then sends OnFinishAnimationUV
+/// once.
+/// </summary>
+public class AnimatedOffsetTexture : MonoBehaviour {
+	public int materialIndex = 0 ;
+	public Vector2 offset = Vector2.zero;
+	public float waitToUpdate = 1.0f;
+	public int iterationNumber = 5;
+	
+	
+	Vector2 originalOffset =  Vector2.zero;
+	float waitToUpdateCurrent;	
+
+	bool sendEvent = true;
+	
+	Material material;
+	
+	/// <summary>
+	/// waitToUpdate acts as the countdown; waitToUpdateCurrent keeps the configured interval it
+	/// resets to.
+	/// </summary>
+	void Awake(){
+		materialIndex = Mathf.Max( 0, materialIndex );
+		
+		MeshRenderer meshRenderer = transform.GetComponent<MeshRenderer>();
+		
+		if( meshRenderer != null && meshRenderer.materials.Length > materialIndex ){
+			material = meshRenderer.materials[ materialIndex ];
+		}
+		
+		waitToUpdateCurrent	= waitToUpdate;
+	}
+	
+	void Update(){
+		
+		if(iterationNumber>0)
+		{
+			waitToUpdate = Mathf.Max(0, waitToUpdate-Time.deltaTime);
+
+			if(waitToUpdate == 0)
+			{	
+				waitToUpdate = waitToUpdateCurrent;
+				// Steps add up. With an offset of (0.25, 0) and 5 iterations, it ends at (1.25,
+				// 0).
+				originalOffset +=  offset;
+				material.SetTextureOffset( "_MainTex", originalOffset );
+				iterationNumber--;
+			}
+		}
+		else if(sendEvent)
+		{
+			gameObject.SendMessage("OnFinishAnimationUV");
+			sendEvent= false;
+		}
+	}
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class SplashScreenVideo : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		string base64EncodedPublicKey;		
+		base64EncodedPublicKey = "YOUR_GOOGLE_PLAY_PUBLIC_KEY";	
+		IABAndroid.init(base64EncodedPublicKey);
+		
+		string strGameDemo;
+		strGameDemo = "VALRALIN_ZENVATEC_IPAD.mp4";
+		
+		Handheld.PlayFullScreenMovie(strGameDemo, Color.black, FullScreenMovieControlMode.CancelOnInput);
+		
+		Application.LoadLevel("SpecialMenu");
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	}
+}
