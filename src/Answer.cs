@@ -1,0 +1,5 @@
+public class Answer
+{
+	public string title;
+	public bool statement;
+}

@@ -1,0 +1,12 @@
+public enum CombatState
+{
+	EnterCinematic,
+	Combat,
+	Break,
+	BreakQTE,
+	RibbonEnd,
+	DieJaffa,
+	DiePlayer,
+	NewEnemyCinematic,
+	StatsScreen
+}

@@ -1,0 +1,8 @@
+public enum GameStateMachine
+{
+	Walk,
+	Menu,
+	Elevator,
+	Clip,
+	Exit
+}

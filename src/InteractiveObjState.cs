@@ -1,0 +1,5 @@
+public enum InteractiveObjState
+{
+	Inactive = 0,
+	Active
+}

@@ -1,0 +1,6 @@
+public enum InteractiveObjType
+{
+	Normal = 0,
+	Group,
+	Children
+}

@@ -1,0 +1,12 @@
+public enum InteractiveType
+{
+	Quiz,
+	Item,
+	TeaserLaunch,
+	Book,
+	Purchase,
+	RandomTalk,
+	MachineGame,
+	Facebook,
+	Interestpoint
+}

@@ -1,0 +1,6 @@
+public enum MachineGameType
+{
+	No_arcade,
+	Minigolf,
+	Ninjas
+}

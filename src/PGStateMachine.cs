@@ -1,0 +1,5 @@
+public enum PGStateMachine
+{
+	Wait,
+	Drag
+}

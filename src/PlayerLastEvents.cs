@@ -1,0 +1,6 @@
+public enum PlayerLastEvents
+{
+	Idle = 0,
+	DodgeEndLeft,
+	DodgeEndRight
+}

@@ -1,0 +1,6 @@
+public enum PlayerLastStates
+{
+	Block = 0,
+	ParryDone,
+	none
+}

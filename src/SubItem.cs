@@ -1,0 +1,5 @@
+public class SubItem
+{
+	public string title;
+	public string description;
+}
