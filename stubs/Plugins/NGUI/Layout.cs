@@ -1,0 +1,216 @@
+// Stand-in for NGUI's layout parts: UIPanel (clipRange, IsVisible), UIRoot (scales its object so one local unit is one pixel under an
+// orthographic camera of size 1), UIAnchor (puts its object at a viewport point each frame), UITable (stacks its
+// active children), UIGrid (lines its active children up in cells), UIScrollBar, UIDraggablePanel (keeps its contents inside the clip range, drives its scroll bars)
+// and UIDragObject (moves a target on OnScroll).
+using System;
+using UnityEngine;
+
+public class UIPanel : MonoBehaviour {
+	// Clip rectangle in the panel's local space: centre x, centre y, width, height (0 width or height: no clipping).
+	public Vector4 clipRange;
+
+	// Whether a world point lies inside the clip range (always, when the panel does not clip).
+	public bool IsVisible(Vector3 worldPos) {
+		if (clipRange.z <= 0f || clipRange.w <= 0f) return true;
+		Vector3 p = transform.InverseTransformPoint(worldPos);
+		return Math.Abs(p.x - clipRange.x) <= clipRange.z * 0.5f && Math.Abs(p.y - clipRange.y) <= clipRange.w * 0.5f;
+	}
+}
+
+public class UIRoot : MonoBehaviour {
+	// Screen height in pixels that the UI is laid out for; 0 means Screen.height.
+	public int manualHeight;
+
+	void Start() { Scale(); }
+	void Update() { Scale(); }
+
+	void Scale() {
+		int h = manualHeight > 0 ? manualHeight : Screen.height;
+		if (h <= 0) return;
+		float s = 2f / h;
+		transform.localScale = new Vector3(s, s, s);
+	}
+}
+
+public class UIAnchor : MonoBehaviour {
+	public enum Side { BottomLeft, Left, TopLeft, Top, TopRight, Right, BottomRight, Bottom, Center }
+	static readonly float[] sideX = { 0f, 0f, 0f, 0.5f, 1f, 1f, 1f, 0.5f, 0.5f };
+	static readonly float[] sideY = { 0f, 0.5f, 1f, 1f, 1f, 0.5f, 0f, 0f, 0.5f };
+
+	// The camera that shows this object; when null, the camera above it, else the one for its layer.
+	public Camera uiCamera;
+	// The corner that relativeOffset starts from. BottomLeft makes relativeOffset a viewport position, as the
+	// gallery's icons use it; TopLeft gives x 0..1 and y -1..0, as the replicators' aim uses it.
+	public Side side = Side.BottomLeft;
+	// Offset from the side's point, in fractions of the camera's view.
+	public Vector2 relativeOffset = Vector2.zero;
+
+	void OnEnable() { Place(); }
+	void Update() { Place(); }
+
+	// Puts the object where the camera's ray through that viewport point meets it, keeping its depth.
+	void Place() {
+		Camera cam = uiCamera;
+		if (cam == null) cam = NGUITools.FindInParents<Camera>(gameObject);
+		if (cam == null) cam = NGUITools.FindCameraForLayer(gameObject.layer);
+		if (cam == null) return;
+		Rect r = cam.pixelRect;
+		float z = cam.WorldToViewportPoint(transform.position).z;
+		if (z < cam.nearClipPlane + 0.01f) z = cam.nearClipPlane + 1f;
+		Vector3 screen = new Vector3(r.x + (sideX[(int)side] + relativeOffset.x) * r.width, r.y + (sideY[(int)side] + relativeOffset.y) * r.height, z);
+		transform.position = cam.ScreenToWorldPoint(screen);
+	}
+}
+
+public class UITable : MonoBehaviour {
+	// Space around each row, in the table's local units.
+	public Vector2 padding = Vector2.zero;
+	// Set to lay the rows out again at the end of the frame.
+	public bool repositionNow;
+
+	void Start() { repositionNow = true; }
+
+	void LateUpdate() {
+		if (!repositionNow) return;
+		repositionNow = false;
+		Reposition();
+	}
+
+	// Stacks the active children top-down in child order, left edges at padding.x, each below the previous one.
+	public void Reposition() {
+		float y = 0f;
+		for (int i = 0; i < transform.childCount; i++) {
+			Transform child = transform.GetChild(i);
+			if (!child.gameObject.active) continue;
+			Bounds b = NGUIMath.CalculateRelativeWidgetBounds(child, child);
+			Vector3 s = child.localScale;
+			child.localPosition = new Vector3(padding.x - b.min.x * s.x, -y - padding.y - b.max.y * s.y, child.localPosition.z);
+			y += b.size.y * s.y + padding.y * 2f;
+		}
+	}
+}
+
+public class UIGrid : MonoBehaviour {
+	public enum Arrangement { Horizontal, Vertical }
+
+	public Arrangement arrangement = Arrangement.Horizontal;
+	public float cellWidth = 200f, cellHeight = 200f;
+	// Set to lay the cells out again at the end of the frame (children added in a Start are placed that frame).
+	public bool repositionNow;
+
+	void Start() { repositionNow = true; }
+
+	void LateUpdate() {
+		if (!repositionNow) return;
+		repositionNow = false;
+		Reposition();
+	}
+
+	// The active children in child order, the first at the grid's origin, the next one cell right (or down).
+	public void Reposition() {
+		int n = 0;
+		for (int i = 0; i < transform.childCount; i++) {
+			Transform t = transform.GetChild(i);
+			if (!t.gameObject.active) continue;
+			t.localPosition = arrangement == Arrangement.Horizontal ? new Vector3(cellWidth * n, 0f, t.localPosition.z) : new Vector3(0f, -cellHeight * n, t.localPosition.z);
+			n++;
+		}
+	}
+}
+
+public class UIScrollBar : MonoBehaviour {
+	float mValue, mSize = 1f;
+
+	// 0 at the start (top or left) of the contents, 1 at the end.
+	public float scrollValue {
+		get { return mValue; }
+		set { mValue = Mathf.Clamp01(value); }
+	}
+
+	// The visible part of the contents (1: everything shows).
+	public float barSize {
+		get { return mSize; }
+		set { mSize = Mathf.Clamp01(value); }
+	}
+}
+
+public class UIDraggablePanel : MonoBehaviour {
+	// Axes along which the contents may move (0 locks an axis).
+	public Vector3 scale = new Vector3(1f, 1f, 0f);
+	public UIScrollBar horizontalScrollBar;
+	public UIScrollBar verticalScrollBar;
+
+	// The contents' rectangle in the panel's local space.
+	public Bounds bounds { get { return NGUIMath.CalculateRelativeWidgetBounds(transform, transform); } }
+
+	// Moves the contents back inside the clip range: contents larger than the view must cover it, smaller ones
+	// must lie inside it. Returns whether it moved. The stand-in always moves at once.
+	public bool RestrictWithinBounds(bool instant) {
+		UIPanel p = GetComponent<UIPanel>();
+		if (p == null || p.clipRange.z <= 0f || p.clipRange.w <= 0f) return false;
+		Bounds b = bounds;
+		Vector4 c = p.clipRange;
+		float dx = scale.x != 0f ? Constrain(b.min.x, b.max.x, c.x - c.z * 0.5f, c.x + c.z * 0.5f, false) : 0f;
+		float dy = scale.y != 0f ? Constrain(b.min.y, b.max.y, c.y - c.w * 0.5f, c.y + c.w * 0.5f, true) : 0f;
+		if (dx == 0f && dy == 0f) return false;
+		MoveRelative(new Vector3(dx, dy, 0f));
+		return true;
+	}
+
+	// Offset that brings [min,max] into place against the view [vMin,vMax]; short contents keep to the top or left.
+	static float Constrain(float min, float max, float vMin, float vMax, bool top) {
+		if (max - min >= vMax - vMin) {
+			if (min > vMin) return vMin - min;
+			if (max < vMax) return vMax - max;
+			return 0f;
+		}
+		return top ? vMax - max : vMin - min;
+	}
+
+	// Moves the contents; the clip range moves back, so the view stays where it is on screen.
+	public void MoveRelative(Vector3 relative) {
+		transform.localPosition = transform.localPosition + relative;
+		UIPanel p = GetComponent<UIPanel>();
+		if (p != null) {
+			Vector4 c = p.clipRange;
+			c.x -= relative.x;
+			c.y -= relative.y;
+			p.clipRange = c;
+		}
+		UpdateScrollbars();
+	}
+
+	void LateUpdate() { UpdateScrollbars(); }
+
+	public void UpdateScrollbars() {
+		UIPanel p = GetComponent<UIPanel>();
+		if (p == null || (horizontalScrollBar == null && verticalScrollBar == null)) return;
+		Bounds b = bounds;
+		Vector4 c = p.clipRange;
+		if (horizontalScrollBar != null) SetBar(horizontalScrollBar, b.min.x, b.max.x, c.x - c.z * 0.5f, c.x + c.z * 0.5f, false);
+		if (verticalScrollBar != null) SetBar(verticalScrollBar, b.min.y, b.max.y, c.y - c.w * 0.5f, c.y + c.w * 0.5f, true);
+	}
+
+	static void SetBar(UIScrollBar bar, float min, float max, float vMin, float vMax, bool fromTop) {
+		float content = max - min, view = vMax - vMin;
+		if (view <= 0f || content <= view) {
+			bar.barSize = 1f;
+			bar.scrollValue = 0f;
+			return;
+		}
+		bar.barSize = view / content;
+		bar.scrollValue = (fromTop ? max - vMax : vMin - min) / (content - view);
+	}
+}
+
+public class UIDragObject : MonoBehaviour {
+	// The object moved (its own when null).
+	public Transform target;
+	// Local movement per unit of scroll; a negative delta (scrolling down the page) moves along it.
+	public Vector3 scrollMomentum = Vector3.zero;
+
+	void OnScroll(float delta) {
+		Transform t = target != null ? target : transform;
+		t.localPosition = t.localPosition - scrollMomentum * delta;
+	}
+}

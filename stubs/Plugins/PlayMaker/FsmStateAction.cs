@@ -1,0 +1,43 @@
+// Stand-in for PlayMaker's FsmStateAction and its action attributes: the base of every action in a state.
+using System;
+using UnityEngine;
+
+namespace HutongGames.PlayMaker {
+	[AttributeUsage(AttributeTargets.Class)]
+	public sealed class ActionCategoryAttribute : Attribute {
+		public readonly string Category;
+		public ActionCategoryAttribute(string category) { Category = category; }
+	}
+
+	[AttributeUsage(AttributeTargets.All)]
+	public sealed class TooltipAttribute : Attribute {
+		public readonly string Text;
+		public TooltipAttribute(string text) { Text = text; }
+	}
+
+	public abstract class FsmStateAction {
+		public string Name;
+		public bool Enabled = true;
+		internal int calls;	// > 0 while the Fsm is inside one of this action's On* methods
+
+		protected FsmStateAction() { Name = GetType().Name; }
+
+		public Fsm Fsm { get; internal set; }
+		public GameObject Owner { get; internal set; }
+		public FsmState State { get; internal set; }
+		public bool Finished { get; internal set; }
+
+		public virtual void Reset() {}
+		public virtual void OnEnter() {}
+		public virtual void OnUpdate() {}
+		public virtual void OnExit() {}
+
+		// Marks the action done. When every enabled action of its state is done and the state is
+		// still active, the Fsm raises FINISHED: right after the current OnEnter/OnUpdate returns,
+		// or at once when called from elsewhere.
+		public void Finish() {
+			Finished = true;
+			if (calls == 0 && Fsm != null) Fsm.CheckFinished(State);
+		}
+	}
+}

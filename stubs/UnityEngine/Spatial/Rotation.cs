@@ -1,0 +1,240 @@
+// Stand-in for the Unity engine's Quaternion and Matrix4x4: rotations and 4x4 matrices with Unity's conventions
+// (left-handed, Euler angles applied Z then X then Y, eulerAngles in 0..360, column-major m[row + 4*col]).
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+namespace UnityEngine {
+	public struct Quaternion {
+		public float x, y, z, w;
+		public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+
+		public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
+		public void Set(float newX, float newY, float newZ, float newW) { x = newX; y = newY; z = newZ; w = newW; }
+
+		public static Quaternion AngleAxis(float angle, Vector3 axis) {
+			axis = axis.normalized;
+			if (axis == Vector3.zero) return identity;
+			double h = angle * Mathf.Deg2Rad * 0.5;
+			float s = (float)Math.Sin(h);
+			return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos(h));
+		}
+		public void ToAngleAxis(out float angle, out Vector3 axis) {
+			Quaternion q = Normalize(this);
+			if (q.w < 0f) q = new Quaternion(-q.x, -q.y, -q.z, -q.w);
+			angle = 2f * (float)Math.Acos(Math.Min(1f, q.w)) * Mathf.Rad2Deg;
+			axis = new Vector3(q.x, q.y, q.z).normalized;
+			if (axis == Vector3.zero) axis = Vector3.right;
+		}
+
+		// Unity applies z, then x, then y: q = qy * qx * qz.
+		public static Quaternion Euler(float x, float y, float z) {
+			return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
+		}
+		public static Quaternion Euler(Vector3 e) { return Euler(e.x, e.y, e.z); }
+		public Vector3 eulerAngles {
+			get {
+				Quaternion q = Normalize(this);
+				float m12 = 2f * (q.y * q.z - q.w * q.x);
+				float ex, ey, ez;
+				if (Math.Abs(m12) < 0.99999f) {
+					ex = (float)Math.Asin(-m12);
+					ey = (float)Math.Atan2(2f * (q.x * q.z + q.w * q.y), 1f - 2f * (q.x * q.x + q.y * q.y));
+					ez = (float)Math.Atan2(2f * (q.x * q.y + q.w * q.z), 1f - 2f * (q.x * q.x + q.z * q.z));
+				} else {
+					// Looking straight up or down: the roll folds into the yaw.
+					ex = m12 < 0f ? Mathf.PI / 2f : -Mathf.PI / 2f;
+					ey = (float)Math.Atan2(-2f * (q.x * q.z - q.w * q.y), 1f - 2f * (q.y * q.y + q.z * q.z));
+					ez = 0f;
+				}
+				return new Vector3(Deg(ex), Deg(ey), Deg(ez));
+			}
+			set { this = Euler(value); }
+		}
+		static float Deg(float rad) {
+			float d = Mathf.Repeat(rad * Mathf.Rad2Deg, 360f);
+			return d >= 359.9999f ? 0f : d;
+		}
+
+		public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
+		public static Quaternion LookRotation(Vector3 forward, Vector3 upwards) {
+			Vector3 f = forward.normalized;
+			if (f == Vector3.zero) return identity;
+			Vector3 r = Vector3.Cross(upwards, f);
+			if (r.sqrMagnitude < 1e-10f) r = Vector3.Cross(Math.Abs(f.x) < 0.9f ? Vector3.right : Vector3.forward, f);
+			r = r.normalized;
+			return FromAxes(r, Vector3.Cross(f, r), f);
+		}
+		// The rotation whose matrix has the columns r, u, f.
+		internal static Quaternion FromAxes(Vector3 r, Vector3 u, Vector3 f) {
+			float t = r.x + u.y + f.z;
+			Quaternion q;
+			if (t > 0f) {
+				float s = (float)Math.Sqrt(t + 1f) * 2f;
+				q = new Quaternion((u.z - f.y) / s, (f.x - r.z) / s, (r.y - u.x) / s, 0.25f * s);
+			} else if (r.x > u.y && r.x > f.z) {
+				float s = (float)Math.Sqrt(1f + r.x - u.y - f.z) * 2f;
+				q = new Quaternion(0.25f * s, (u.x + r.y) / s, (f.x + r.z) / s, (u.z - f.y) / s);
+			} else if (u.y > f.z) {
+				float s = (float)Math.Sqrt(1f + u.y - r.x - f.z) * 2f;
+				q = new Quaternion((u.x + r.y) / s, 0.25f * s, (f.y + u.z) / s, (f.x - r.z) / s);
+			} else {
+				float s = (float)Math.Sqrt(1f + f.z - r.x - u.y) * 2f;
+				q = new Quaternion((f.x + r.z) / s, (f.y + u.z) / s, 0.25f * s, (r.y - u.x) / s);
+			}
+			return Normalize(q);
+		}
+		public static Quaternion FromToRotation(Vector3 from, Vector3 to) {
+			Vector3 axis = Vector3.Cross(from, to);
+			float angle = Vector3.Angle(from, to);
+			if (axis.sqrMagnitude < 1e-12f) {
+				if (angle < 90f) return identity;
+				axis = Vector3.Cross(Math.Abs(from.x) < 0.9f ? Vector3.right : Vector3.up, from);
+			}
+			return AngleAxis(angle, axis);
+		}
+
+		public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
+		public static float Angle(Quaternion a, Quaternion b) {
+			return (float)Math.Acos(Math.Min(Math.Abs(Dot(Normalize(a), Normalize(b))), 1f)) * 2f * Mathf.Rad2Deg;
+		}
+		public static Quaternion Inverse(Quaternion q) {
+			float n = Dot(q, q);
+			return n > 0f ? new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n) : q;
+		}
+		internal static Quaternion Normalize(Quaternion q) {
+			float n = (float)Math.Sqrt(Dot(q, q));
+			return n < 1e-9f ? identity : new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n);
+		}
+		public static Quaternion Lerp(Quaternion a, Quaternion b, float t) {
+			t = Mathf.Clamp01(t);
+			if (Dot(a, b) < 0f) b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
+			return Normalize(new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t));
+		}
+		public static Quaternion Slerp(Quaternion a, Quaternion b, float t) { return SlerpUnclamped(a, b, Mathf.Clamp01(t)); }
+		static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t) {
+			a = Normalize(a); b = Normalize(b);
+			float d = Dot(a, b);
+			if (d < 0f) { d = -d; b = new Quaternion(-b.x, -b.y, -b.z, -b.w); }
+			float wa = 1f - t, wb = t;
+			if (d < 0.9995f) {
+				double th = Math.Acos(d), s = Math.Sin(th);
+				wa = (float)(Math.Sin((1f - t) * th) / s);
+				wb = (float)(Math.Sin(t * th) / s);
+			}
+			return Normalize(new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb));
+		}
+		public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta) {
+			float angle = Angle(from, to);
+			return angle == 0f ? to : SlerpUnclamped(from, to, Math.Min(1f, maxDegreesDelta / angle));
+		}
+
+		public static Quaternion operator *(Quaternion a, Quaternion b) {
+			return new Quaternion(a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
+				a.w * b.y - a.x * b.z + a.y * b.w + a.z * b.x,
+				a.w * b.z + a.x * b.y - a.y * b.x + a.z * b.w,
+				a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
+		}
+		public static Vector3 operator *(Quaternion q, Vector3 v) {
+			Vector3 u = new Vector3(q.x, q.y, q.z);
+			Vector3 t = 2f * Vector3.Cross(u, v);
+			return v + q.w * t + Vector3.Cross(u, t);
+		}
+		public static bool operator ==(Quaternion a, Quaternion b) { return Dot(a, b) > 0.999999f; }
+		public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
+
+		public override bool Equals(object o) { return o is Quaternion && ((Quaternion)o).x.Equals(x) && ((Quaternion)o).y.Equals(y) && ((Quaternion)o).z.Equals(z) && ((Quaternion)o).w.Equals(w); }
+		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1); }
+		public override string ToString() { return ToString("F1"); }
+		public string ToString(string format) { return "(" + Vector2.F(x, format) + ", " + Vector2.F(y, format) + ", " + Vector2.F(z, format) + ", " + Vector2.F(w, format) + ")"; }
+	}
+
+	[StructLayout(LayoutKind.Sequential)]
+	public struct Matrix4x4 {
+		public float m00, m10, m20, m30, m01, m11, m21, m31, m02, m12, m22, m32, m03, m13, m23, m33;
+
+		public float this[int index] {
+			get { Check(index); return Unsafe.Add(ref m00, index); }
+			set { Check(index); Unsafe.Add(ref m00, index) = value; }
+		}
+		public float this[int row, int column] { get { return this[row + column * 4]; } set { this[row + column * 4] = value; } }
+		static void Check(int i) { if ((uint)i >= 16u) throw new IndexOutOfRangeException("Invalid matrix index!"); }
+
+		public static Matrix4x4 zero { get { return new Matrix4x4(); } }
+		public static Matrix4x4 identity { get { Matrix4x4 m = new Matrix4x4(); m.m00 = m.m11 = m.m22 = m.m33 = 1f; return m; } }
+
+		public Vector4 GetColumn(int i) { return new Vector4(this[0, i], this[1, i], this[2, i], this[3, i]); }
+		public Vector4 GetRow(int i) { return new Vector4(this[i, 0], this[i, 1], this[i, 2], this[i, 3]); }
+		public void SetColumn(int i, Vector4 v) { this[0, i] = v.x; this[1, i] = v.y; this[2, i] = v.z; this[3, i] = v.w; }
+		public void SetRow(int i, Vector4 v) { this[i, 0] = v.x; this[i, 1] = v.y; this[i, 2] = v.z; this[i, 3] = v.w; }
+
+		public Vector3 MultiplyPoint(Vector3 p) {
+			Vector3 r = MultiplyPoint3x4(p);
+			float w = m30 * p.x + m31 * p.y + m32 * p.z + m33;
+			return w == 0f || w == 1f ? r : r / w;
+		}
+		public Vector3 MultiplyPoint3x4(Vector3 p) {
+			return new Vector3(m00 * p.x + m01 * p.y + m02 * p.z + m03, m10 * p.x + m11 * p.y + m12 * p.z + m13, m20 * p.x + m21 * p.y + m22 * p.z + m23);
+		}
+		public Vector3 MultiplyVector(Vector3 v) {
+			return new Vector3(m00 * v.x + m01 * v.y + m02 * v.z, m10 * v.x + m11 * v.y + m12 * v.z, m20 * v.x + m21 * v.y + m22 * v.z);
+		}
+
+		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s) {
+			Matrix4x4 m = identity;
+			Vector3 r = q * new Vector3(s.x, 0f, 0f), u = q * new Vector3(0f, s.y, 0f), f = q * new Vector3(0f, 0f, s.z);
+			m.SetColumn(0, r); m.SetColumn(1, u); m.SetColumn(2, f);
+			m.SetColumn(3, new Vector4(pos.x, pos.y, pos.z, 1f));
+			return m;
+		}
+		public static Matrix4x4 Scale(Vector3 s) { Matrix4x4 m = identity; m.m00 = s.x; m.m11 = s.y; m.m22 = s.z; return m; }
+
+		public Matrix4x4 transpose {
+			get { Matrix4x4 t = new Matrix4x4(); for (int r = 0; r < 4; r++) for (int c = 0; c < 4; c++) t[c, r] = this[r, c]; return t; }
+		}
+		// Gauss-Jordan with partial pivoting; a singular matrix gives zero, as in Unity.
+		public Matrix4x4 inverse {
+			get {
+				Matrix4x4 a = this, b = identity;
+				for (int c = 0; c < 4; c++) {
+					int p = c;
+					for (int r = c + 1; r < 4; r++) if (Math.Abs(a[r, c]) > Math.Abs(a[p, c])) p = r;
+					if (Math.Abs(a[p, c]) < 1e-12f) return zero;
+					for (int k = 0; k < 4; k++) {
+						float t = a[c, k]; a[c, k] = a[p, k]; a[p, k] = t;
+						t = b[c, k]; b[c, k] = b[p, k]; b[p, k] = t;
+					}
+					float d = a[c, c];
+					for (int k = 0; k < 4; k++) { a[c, k] /= d; b[c, k] /= d; }
+					for (int r = 0; r < 4; r++) {
+						if (r == c) continue;
+						float f = a[r, c];
+						if (f == 0f) continue;
+						for (int k = 0; k < 4; k++) { a[r, k] -= f * a[c, k]; b[r, k] -= f * b[c, k]; }
+					}
+				}
+				return b;
+			}
+		}
+
+		public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b) {
+			Matrix4x4 m = new Matrix4x4();
+			for (int r = 0; r < 4; r++)
+				for (int c = 0; c < 4; c++)
+					m[r, c] = a[r, 0] * b[0, c] + a[r, 1] * b[1, c] + a[r, 2] * b[2, c] + a[r, 3] * b[3, c];
+			return m;
+		}
+		public static Vector4 operator *(Matrix4x4 m, Vector4 v) {
+			return new Vector4(Vector4.Dot(m.GetRow(0), v), Vector4.Dot(m.GetRow(1), v), Vector4.Dot(m.GetRow(2), v), Vector4.Dot(m.GetRow(3), v));
+		}
+		public static bool operator ==(Matrix4x4 a, Matrix4x4 b) { for (int i = 0; i < 16; i++) if (a[i] != b[i]) return false; return true; }
+		public static bool operator !=(Matrix4x4 a, Matrix4x4 b) { return !(a == b); }
+		public override bool Equals(object o) { return o is Matrix4x4 && this == (Matrix4x4)o; }
+		public override int GetHashCode() { int h = 0; for (int i = 0; i < 16; i++) h = h * 31 + this[i].GetHashCode(); return h; }
+		public override string ToString() {
+			string s = "";
+			for (int r = 0; r < 4; r++) s += Vector2.F(this[r, 0], "F5") + "\t" + Vector2.F(this[r, 1], "F5") + "\t" + Vector2.F(this[r, 2], "F5") + "\t" + Vector2.F(this[r, 3], "F5") + "\n";
+			return s;
+		}
+	}
+}
