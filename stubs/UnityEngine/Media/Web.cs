@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's WWW (a real HTTP GET, honouring HTTP_PROXY, or a file:// read, on a background task),
+// Stand-in for the Unity engine's WWW (a real HTTP GET, honouring HTTP_PROXY, on a background task, or a file:// read at once),
 // AssetBundle, Caching and Handheld (a full-screen movie is recorded as "movie: FILE" for the host's `show`).
 using System;
 using System.Collections.Generic;
@@ -27,6 +27,8 @@ namespace UnityEngine {
 			cacheKey = url + "#" + version;
 			byte[] cached;
 			if (asBundle && Caching.store.TryGetValue(cacheKey, out cached)) { data = cached; done = true; }
+			// A local file is read at once, so a yield on it ends the next frame however fast frames run.
+			else if (url != null && url.StartsWith("file:", StringComparison.OrdinalIgnoreCase)) Fetch().Wait();
 			else Task.Run(Fetch);
 		}
 		// The same request, kept by version: a version already loaded comes from memory at once.
