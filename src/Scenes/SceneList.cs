@@ -20,6 +20,7 @@ public static class SceneList
 		GalleryScenes.RegisterPrefabs();
 		Engine.RegisterScene("loadSceneMinigolf", GolfScenes.LoadSceneMinigolf);
 		Engine.RegisterScene("GolfMinigame", GolfScenes.GolfMinigame);
+		GolfScenes.RegisterPrefabs();
 		Engine.RegisterScene("MainMenu", MenuScenes.MainMenu);
 		Engine.RegisterScene("SelectLevel", MenuScenes.SelectLevel);
 		Engine.RegisterScene("loading", MenuScenes.Loading);
@@ -29,5 +30,6 @@ public static class SceneList
 		Engine.RegisterScene("test3", CombatScenes.Test3);
 		Engine.RegisterScene("test4", CombatScenes.Test4);
 		Engine.RegisterScene("replicators", ReplicatorScenes.Replicators);
+		ReplicatorScenes.RegisterPrefabs();
 	}
 }

@@ -148,7 +148,7 @@ public class UISlider : MonoBehaviour {
 }
 
 // On a UI camera: the mouse button going down over a collider sends it OnPress(true); coming up sends OnPress(false),
-// then OnClick if still over the same object. A point that its panel clips away hits nothing there.
+// then OnClick if still over the same object.
 public class UICamera : MonoBehaviour {
 	GameObject mPressed;
 
@@ -164,16 +164,11 @@ public class UICamera : MonoBehaviour {
 		}
 	}
 
-	// The nearest collider under the mouse on the camera's layers that its panel shows.
+	// The nearest enabled collider under the mouse on the camera's layers.
 	GameObject Hit() {
 		Camera cam = GetComponent<Camera>();
-		if (cam == null) return null;
-		RaycastHit[] hits = Physics.RaycastAll(cam.ScreenPointToRay(Input.mousePosition), cam.farClipPlane, cam.cullingMask);
-		Array.Sort(hits, (a, b) => a.distance.CompareTo(b.distance));
-		foreach (RaycastHit h in hits) {
-			UIPanel panel = NGUITools.FindInParents<UIPanel>(h.collider.gameObject);
-			if (panel == null || panel.IsVisible(h.point)) return h.collider.gameObject;
-		}
-		return null;
+		RaycastHit hit;
+		if (cam == null || !Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out hit, cam.farClipPlane, cam.cullingMask)) return null;
+		return hit.collider.gameObject;
 	}
 }

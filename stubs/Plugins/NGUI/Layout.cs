@@ -1,20 +1,13 @@
-// Stand-in for NGUI's layout parts: UIPanel (clipRange, IsVisible), UIRoot (scales its object so one local unit is one pixel under an
+// Stand-in for NGUI's layout parts: UIPanel (clipRange), UIRoot (scales its object so one local unit is one pixel under an
 // orthographic camera of size 1), UIAnchor (puts its object at a viewport point each frame), UITable (stacks its
-// active children), UIGrid (lines its active children up in cells), UIScrollBar, UIDraggablePanel (keeps its contents inside the clip range, drives its scroll bars)
-// and UIDragObject (moves a target on OnScroll).
+// active children), UIGrid (lines its active children up in cells), UIScrollBar, UIDraggablePanel (keeps its
+// contents inside the clip range, drives its scroll bars) and UIDragObject (moves a target on OnScroll).
 using System;
 using UnityEngine;
 
 public class UIPanel : MonoBehaviour {
 	// Clip rectangle in the panel's local space: centre x, centre y, width, height (0 width or height: no clipping).
 	public Vector4 clipRange;
-
-	// Whether a world point lies inside the clip range (always, when the panel does not clip).
-	public bool IsVisible(Vector3 worldPos) {
-		if (clipRange.z <= 0f || clipRange.w <= 0f) return true;
-		Vector3 p = transform.InverseTransformPoint(worldPos);
-		return Math.Abs(p.x - clipRange.x) <= clipRange.z * 0.5f && Math.Abs(p.y - clipRange.y) <= clipRange.w * 0.5f;
-	}
 }
 
 public class UIRoot : MonoBehaviour {
@@ -91,10 +84,7 @@ public class UITable : MonoBehaviour {
 }
 
 public class UIGrid : MonoBehaviour {
-	public enum Arrangement { Horizontal, Vertical }
-
-	public Arrangement arrangement = Arrangement.Horizontal;
-	public float cellWidth = 200f, cellHeight = 200f;
+	public float cellWidth = 200f;
 	// Set to lay the cells out again at the end of the frame (children added in a Start are placed that frame).
 	public bool repositionNow;
 
@@ -106,14 +96,12 @@ public class UIGrid : MonoBehaviour {
 		Reposition();
 	}
 
-	// The active children in child order, the first at the grid's origin, the next one cell right (or down).
+	// The active children in child order along x, the first at the grid's origin, each next one a cell further right.
 	public void Reposition() {
 		int n = 0;
 		for (int i = 0; i < transform.childCount; i++) {
 			Transform t = transform.GetChild(i);
-			if (!t.gameObject.active) continue;
-			t.localPosition = arrangement == Arrangement.Horizontal ? new Vector3(cellWidth * n, 0f, t.localPosition.z) : new Vector3(0f, -cellHeight * n, t.localPosition.z);
-			n++;
+			if (t.gameObject.active) t.localPosition = new Vector3(cellWidth * n++, 0f, t.localPosition.z);
 		}
 	}
 }
