@@ -35,13 +35,13 @@ namespace UnityEngine {
 		public void Stop() { stopped = true; velocity_ = Vector3.zero; }
 		public void ResetPath() { hasPath_ = stopped = false; velocity_ = Vector3.zero; }
 
-		// Follows the path maxDistance ahead: true (and the path's end) when the path ends sooner.
+		// Follows the path maxDistance (on the floor) ahead: true, at the path's end, when the path ends sooner.
 		public bool SamplePathPosition(int areaMask, float maxDistance, out NavMeshHit hit) {
 			Vector3 p = transform.position, to = hasPath_ ? Flat(dest - p) : Vector3.zero;
 			float left = to.magnitude;
 			hit = new NavMeshHit { mask = 1, hit = left <= maxDistance };
 			hit.distance = Math.Min(left, maxDistance);
-			hit.position = left > 0f ? p + to / left * hit.distance : p;
+			hit.position = left > 0f ? p + (dest - p) * (hit.distance / left) : p;
 			return hit.hit;
 		}
 

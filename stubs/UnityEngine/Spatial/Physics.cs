@@ -172,11 +172,13 @@ namespace UnityEngine {
 		public Vector3[] u = { Vector3.right, Vector3.up, Vector3.forward };
 		public float[] e = new float[3];
 
+		// The world images of the local centre and axes (the transform's scale included).
 		public static Shape Make(Transform t, Vector3 center, Vector3 size, float radius, bool sphere) {
-			Matrix4x4 m = t.localToWorldMatrix;
-			Shape s = new Shape { c = m.MultiplyPoint3x4(center), sphere = sphere };
+			Shape s = new Shape { c = t.TransformPoint(center), sphere = sphere };
 			for (int i = 0; i < 3; i++) {
-				Vector3 col = m.GetColumn(i);
+				Vector3 unit = Vector3.zero;
+				unit[i] = 1f;
+				Vector3 col = t.TransformPoint(center + unit) - s.c;
 				float len = col.magnitude;
 				if (len > 1e-9f) s.u[i] = col / len;
 				s.e[i] = len * Math.Abs(size[i]) * 0.5f;
