@@ -202,6 +202,6 @@ public class ReplicatorController : MonoBehaviour {
 	{
 		repState = RepState.toDestroy;
 		Destroy(gameObject);
-		return followDummy;
+		return followDummy != null ? followDummy : SearchBone("Replicator_Control").transform;
 	}
 }
