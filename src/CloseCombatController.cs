@@ -230,8 +230,8 @@ public class CloseCombatController : MonoBehaviour {
 			// straight right gives 90 - 45 = 45, and a swipe straight up gives (360 + 0 - 45) %
 			// 360 = 315.
 			phi = (360.0f + phi - 45.0f) % 360.0f; // range [0, 360)
-			// 3 calc sector
-			int swipeTypeId = (int)((phi - 22.5f) / 45.0f);
+			// 3 calc sector: floored, so phi in [0, 22.5) wraps to 7 (bottomLeft_To_upRight)
+			int swipeTypeId = ((int)Mathf.Floor((phi - 22.5f) / 45.0f) + 8) % 8;
 			SwipeType st = (SwipeType)swipeTypeId;
 			return st;
 		}

@@ -1074,16 +1074,16 @@ public class CloseCombatManager : MonoBehaviour {
 			// specials 2 or 100.
 			if(enemyFSM.Fsm.ActiveState.Name == attack_basic_prep && specialActive != 2 && specialActive != 100) {
 
-				if(enemyController.swipeType == SwipeType.left_to_right && playerController.swipeType == SwipeType.left_to_right ||
-					enemyController.swipeType == SwipeType.right_to_left && playerController.swipeType == SwipeType.right_to_left ||
-					enemyController.swipeType == SwipeType.upLeft_to_bottomRight && playerController.swipeType == SwipeType.bottomLeft_To_upRight ||
-					enemyController.swipeType == SwipeType.bottomRight_to_upLeft && playerController.swipeType == SwipeType.topRight_to_bottomLeft ||
-					enemyController.swipeType == SwipeType.up_to_down && playerController.swipeType == SwipeType.down_to_up ||
-					enemyController.swipeType == SwipeType.down_to_up && playerController.swipeType == SwipeType.down_to_up ||
-					enemyController.swipeType == SwipeType.up_to_down && playerController.swipeType == SwipeType.up_to_down ||
-					enemyController.swipeType == SwipeType.down_to_up && playerController.swipeType == SwipeType.up_to_down ||
-                enemyController.swipeType == SwipeType.topRight_to_bottomLeft && playerController.swipeType == SwipeType.bottomRight_to_upLeft ||
-					enemyController.swipeType == SwipeType.bottomLeft_To_upRight && playerController.swipeType == SwipeType.upLeft_to_bottomRight)
+				if(enemyController.swipeType == SwipeType.left_to_right && swipeToCheck == SwipeType.left_to_right ||
+					enemyController.swipeType == SwipeType.right_to_left && swipeToCheck == SwipeType.right_to_left ||
+					enemyController.swipeType == SwipeType.upLeft_to_bottomRight && swipeToCheck == SwipeType.bottomLeft_To_upRight ||
+					enemyController.swipeType == SwipeType.bottomRight_to_upLeft && swipeToCheck == SwipeType.topRight_to_bottomLeft ||
+					enemyController.swipeType == SwipeType.up_to_down && swipeToCheck == SwipeType.down_to_up ||
+					enemyController.swipeType == SwipeType.down_to_up && swipeToCheck == SwipeType.down_to_up ||
+					enemyController.swipeType == SwipeType.up_to_down && swipeToCheck == SwipeType.up_to_down ||
+					enemyController.swipeType == SwipeType.down_to_up && swipeToCheck == SwipeType.up_to_down ||
+                enemyController.swipeType == SwipeType.topRight_to_bottomLeft && swipeToCheck == SwipeType.bottomRight_to_upLeft ||
+					enemyController.swipeType == SwipeType.bottomLeft_To_upRight && swipeToCheck == SwipeType.upLeft_to_bottomRight)
 					
 			   {
 

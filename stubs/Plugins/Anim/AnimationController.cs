@@ -63,7 +63,7 @@ public class AnimationController : MonoBehaviour {
 		if (next != null && !Loops(current) && time >= current.length) {
 			// The ended clip is sampled at its end (so its last events pass), then the queued one plays on.
 			float over = time - current.length;
-			current.time = current.length;
+			current.time = written = current.length;
 			Apply();
 			AnimationState n = next;
 			Begin(n, 0f);

@@ -40,7 +40,7 @@ namespace HutongGames.PlayMaker {
 		public string StartState;	// name of the state entered on Start; the first added state if unset
 		public List<FsmState> States = new List<FsmState>();
 		public List<FsmTransition> GlobalTransitions = new List<FsmTransition>();	// taken from any state
-		// Run-time state, not part of the graph that Instantiate copies.
+		// Run-time state; the graph is the fields above, which a scene builds.
 		[NonSerialized] PlayMakerFSM owner;
 		[NonSerialized] FsmState active, previous;
 		[NonSerialized] FsmTransition last;
@@ -52,7 +52,6 @@ namespace HutongGames.PlayMaker {
 		public FsmTransition LastTransition { get { return last; } }
 		public string ActiveStateName { get { return active != null ? active.Name : null; } }
 		public GameObject GameObject { get { return owner != null ? owner.gameObject : null; } }
-		public bool Started { get { return started; } }
 
 		// Builder: adds a state holding these actions; returns it for AddTransition.
 		public FsmState AddState(string name, params FsmStateAction[] actions) {
