@@ -1,6 +1,6 @@
 // The replicator bonus mission `replicators`, and its prefabs: the replicator and the damageReplicator splat.
 //
-// Camera3D sits at the origin looking down +z; the replicators come out of the "Stargate" 8 units ahead and jump
+// Camera3D sits at the origin looking down +z; the replicators come out of the "Gate" 8 units ahead and jump
 // at it; the "Background" wall (layer Background) is 30 units ahead. The aim marker starts at the screen's centre
 // (UIAnchor TopLeft, offset 0.5 -0.5), so holding the mouse anywhere (`drag 0.5 0.5 0.5 0.5 S`) fires straight
 // at the gate; dragging moves the marker by twice the drag. A replicator's collider is its child on layer 15.
@@ -42,7 +42,7 @@ public static class ReplicatorScenes
 		m.particlesParent = Obj("Particles", null);
 		m.replicatorExplosionParticles = Engine.Prefab("ReplicatorExplosion").GetComponent<ParticleSystem>();
 		m.impactParticle = Engine.Prefab("Impact").GetComponent<ParticleSystem>();
-		m.replicatorParent = Obj("Stargate", null, 0, 0, 8);
+		m.replicatorParent = Obj("Gate", null, 0, 0, 8);
 		m.prefabReplicator = Engine.Prefab("Replicator");
 		m.damageReplicator = Engine.Prefab("damageReplicator");
 		m.shotSound = Sound("Shot", 0.1f);
