@@ -21,7 +21,7 @@ namespace UnityEngine {
 			get {
 				string p = Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH");
 				if (!string.IsNullOrEmpty(p)) return p;
-				return System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".local", "share", "sg-standin");
+				return System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".local", "share", "game-standin");
 			}
 		}
 		public static string dataPath { get { return AppContext.BaseDirectory; } }
