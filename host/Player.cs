@@ -102,7 +102,9 @@ public class Player
 			output.AddRange(Engine.PrefsLines());
 			break;
 		case "quit":
+			// What quitting does (the analytics' last event) is shown, as the run ends here.
 			Quit();
+			output.AddRange(Engine.TakeReports());
 			break;
 		default:
 			output.Add("error: unknown command " + a[0]);
@@ -110,10 +112,12 @@ public class Player
 		}
 	}
 
+	// As in Unity, quitting also writes the PlayerPrefs to disk (the game sets some keys without Save).
 	public static void Quit()
 	{
 		foreach (GameObject go in All().Where(g => g.active).ToList())
 			go.SendMessage("OnApplicationQuit", SendMessageOptions.DontRequireReceiver);
+		PlayerPrefs.Save();
 	}
 
 	void Show(List<string> output)

@@ -136,10 +136,10 @@ public class GameManager : MonoBehaviour {
 		}
 		
 		Dictionary<string, string> reservedKeyword = new Dictionary<string, string>();
-		reservedKeyword.Add("VisitedRooms", ""+visitedRoomsDic);
-		reservedKeyword.Add("TimeInRoomDic", ""+GameManager.timeInRoomDic);
-		reservedKeyword.Add("ClickedItems", ""+GameManager.itemClicked);
-		reservedKeyword.Add("SocialNetworkClick", ""+GameManager.socialNetworkClick);
+		reservedKeyword.Add("VisitedRooms", string.Join(",", visitedRoomsDic));
+		reservedKeyword.Add("TimeInRoomDic", string.Join(",", GameManager.timeInRoomDic));
+		reservedKeyword.Add("ClickedItems", string.Join(",", GameManager.itemClicked));
+		reservedKeyword.Add("SocialNetworkClick", string.Join(",", GameManager.socialNetworkClick));
 		
 		FlurryAndroid.logEvent("EventS", reservedKeyword);
 	}

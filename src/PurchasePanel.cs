@@ -18,6 +18,7 @@ public class PurchasePanel : MonoBehaviour {
 	private void OnRestoreButtonClicked()
 	{
 		StoreKitEventListener.IsPurchasing = true;
+		IABAndroid.restoreTransactions();
 		GameManager.SetWalkState(0.2f);
 		gameObject.SetActiveRecursively(false);
 		Global.Instance.gameParams.PurchasePanel.SetActiveRecursively(false);
