@@ -8,7 +8,6 @@ public class DataAndLoopTests
 	[Fact]
 	public void ItemsLoadFromTheShippedFileWithTheRegionsLink()
 	{
-		Play.Start("SpecialSplash");
 		var ca = new ItemsDataBase();
 		ca.LoadFromFile("CA");
 		var us = new ItemsDataBase();
@@ -28,7 +27,6 @@ public class DataAndLoopTests
 	[Fact]
 	public void QuestionsLoadWithThreeAnswersAndOneTrue()
 	{
-		Play.Start("SpecialSplash");
 		var questions = new QuestionsDataBase();
 		questions.LoadFromFile();
 

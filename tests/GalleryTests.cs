@@ -539,18 +539,11 @@ public class GalleryTests
 	}
 
 	[Fact]
-	public void DataFilesParseAndBadRegionsFail()
+	public void ItemsFailOnAnUnknownRegionAndARepeatedLoad()
 	{
+		Assert.Throws<NullReferenceException>(() => new ItemsDataBase().LoadFromFile("FR"));
 		ItemsDataBase items = new ItemsDataBase();
 		items.LoadFromFile("US");
-		Assert.Equal("http://shop.example/us/season1", items.Items["season1"].iTunesLink);
-		Assert.Equal(string.Empty, items.Items["sketch"].iTunesLink);
-		Assert.Equal(3, items.Items["season1"].subItems.Count);
-		Assert.Throws<NullReferenceException>(() => new ItemsDataBase().LoadFromFile("FR"));
 		Assert.Throws<ArgumentException>(() => items.LoadFromFile("CA"));
-		QuestionsDataBase questions = new QuestionsDataBase();
-		questions.LoadFromFile();
-		Assert.Equal(Enumerable.Range(0, 7).Select(i => i.ToString()), questions.Questions.Keys);
-		Assert.All(questions.Questions.Values, q => Assert.Single(q.answers, a => a.statement));
 	}
 }
