@@ -1,4 +1,4 @@
-// Close combat (issues 8 and 9): test3/test4 played with the host's commands, and the rules under them.
+// Close combat: test3/test4 played with the host's commands, and the rules under them.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The minigolf (issue 7), played through loadSceneMinigolf and GolfMinigame with the host's commands.
+// The minigolf, played through loadSceneMinigolf and GolfMinigame with the host's commands.
 // On the scene's course a force meter stopped after 1.2 s with the direction meter at 0.3 s hits the centre,
 // after 0.85 s off the centre, after 0.2 s the ball falls short.
 public class GolfTests

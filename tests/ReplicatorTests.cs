@@ -1,4 +1,4 @@
-// The replicator mission (issue 10): `replicators` played with the host's commands, and the rules under it.
+// The replicator mission: `replicators` played with the host's commands, and the rules under it.
 using System;
 using System.Collections.Generic;
 using System.IO;
