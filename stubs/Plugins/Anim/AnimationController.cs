@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 public class AnimationController : MonoBehaviour {
-	public List<WeaponTrail> trails = new List<WeaponTrail>();
+	List<WeaponTrail> trails = new List<WeaponTrail>();
 	Animation anim;
 	AnimationState current, next, fading;	// playing, queued after it, fading out under it
 	float fadeLength, fadeElapsed;

@@ -3,11 +3,11 @@
 using UnityEngine;
 
 public class WeaponTrail : MonoBehaviour {
-	public float time;	// seconds of motion the trail spans now
-	public float desiredTime;	// the length that time moves toward
-	public float timeTransitionSpeed = 1f;	// seconds of length gained or lost per second
-	public float alpha;	// 0 hidden .. 1 fully shown
-	public bool emit;	// whether the trail is drawn
+	float time;	// seconds of motion the trail spans now
+	float desiredTime;	// the length that time moves toward
+	float timeTransitionSpeed = 1f;	// seconds of length gained or lost per second
+	float alpha;	// 0 hidden .. 1 fully shown
+	bool emit;	// whether the trail is drawn
 	float fadeTarget, fadeSpeed;
 
 	// Sets the length now and the length it then moves toward at tweenSpeed per second.

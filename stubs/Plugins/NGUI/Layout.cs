@@ -1,8 +1,7 @@
 // Stand-in for NGUI's layout parts: UIPanel (clipRange), UIRoot (scales its object so one local unit is one pixel under an
 // orthographic camera of size 1), UIAnchor (puts its object at a viewport point each frame), UITable (stacks its
 // active children), UIGrid (lines its active children up in cells), UIScrollBar, UIDraggablePanel (keeps its
-// contents inside the clip range, drives its scroll bars) and UIDragObject (moves a target on OnScroll).
-using System;
+// contents inside the clip range, drives its scroll bar) and UIDragObject (moves its object on OnScroll).
 using UnityEngine;
 
 public class UIPanel : MonoBehaviour {
@@ -26,9 +25,7 @@ public class UIRoot : MonoBehaviour {
 }
 
 public class UIAnchor : MonoBehaviour {
-	public enum Side { BottomLeft, Left, TopLeft, Top, TopRight, Right, BottomRight, Bottom, Center }
-	static readonly float[] sideX = { 0f, 0f, 0f, 0.5f, 1f, 1f, 1f, 0.5f, 0.5f };
-	static readonly float[] sideY = { 0f, 0.5f, 1f, 1f, 1f, 0.5f, 0f, 0f, 0.5f };
+	public enum Side { BottomLeft, TopLeft }
 
 	// The camera that shows this object; when null, the camera above it, else the one for its layer.
 	public Camera uiCamera;
@@ -50,14 +47,13 @@ public class UIAnchor : MonoBehaviour {
 		Rect r = cam.pixelRect;
 		float z = cam.WorldToViewportPoint(transform.position).z;
 		if (z < cam.nearClipPlane + 0.01f) z = cam.nearClipPlane + 1f;
-		Vector3 screen = new Vector3(r.x + (sideX[(int)side] + relativeOffset.x) * r.width, r.y + (sideY[(int)side] + relativeOffset.y) * r.height, z);
+		float top = side == Side.TopLeft ? 1f : 0f;
+		Vector3 screen = new Vector3(r.x + relativeOffset.x * r.width, r.y + (top + relativeOffset.y) * r.height, z);
 		transform.position = cam.ScreenToWorldPoint(screen);
 	}
 }
 
 public class UITable : MonoBehaviour {
-	// Space around each row, in the table's local units.
-	public Vector2 padding = Vector2.zero;
 	// Set to lay the rows out again at the end of the frame.
 	public bool repositionNow;
 
@@ -69,24 +65,24 @@ public class UITable : MonoBehaviour {
 		Reposition();
 	}
 
-	// Stacks the active children top-down in child order, left edges at padding.x, each below the previous one.
-	public void Reposition() {
+	// Stacks the active children top-down in child order, left edges at 0, each right below the previous one.
+	void Reposition() {
 		float y = 0f;
 		for (int i = 0; i < transform.childCount; i++) {
 			Transform child = transform.GetChild(i);
 			if (!child.gameObject.active) continue;
 			Bounds b = NGUIMath.CalculateRelativeWidgetBounds(child, child);
 			Vector3 s = child.localScale;
-			child.localPosition = new Vector3(padding.x - b.min.x * s.x, -y - padding.y - b.max.y * s.y, child.localPosition.z);
-			y += b.size.y * s.y + padding.y * 2f;
+			child.localPosition = new Vector3(-b.min.x * s.x, -y - b.max.y * s.y, child.localPosition.z);
+			y += b.size.y * s.y;
 		}
 	}
 }
 
 public class UIGrid : MonoBehaviour {
 	public float cellWidth = 200f;
-	// Set to lay the cells out again at the end of the frame (children added in a Start are placed that frame).
-	public bool repositionNow;
+	// Set on Start to lay the cells out at the end of that frame (so children added in a Start are placed too).
+	bool repositionNow;
 
 	void Start() { repositionNow = true; }
 
@@ -97,7 +93,7 @@ public class UIGrid : MonoBehaviour {
 	}
 
 	// The active children in child order along x, the first at the grid's origin, each next one a cell further right.
-	public void Reposition() {
+	void Reposition() {
 		int n = 0;
 		for (int i = 0; i < transform.childCount; i++) {
 			Transform t = transform.GetChild(i);
@@ -123,13 +119,11 @@ public class UIScrollBar : MonoBehaviour {
 }
 
 public class UIDraggablePanel : MonoBehaviour {
-	// Axes along which the contents may move (0 locks an axis).
-	public Vector3 scale = new Vector3(1f, 1f, 0f);
-	public UIScrollBar horizontalScrollBar;
+	// The scroll bar that this panel keeps up to date with its contents.
 	public UIScrollBar verticalScrollBar;
 
 	// The contents' rectangle in the panel's local space.
-	public Bounds bounds { get { return NGUIMath.CalculateRelativeWidgetBounds(transform, transform); } }
+	Bounds bounds { get { return NGUIMath.CalculateRelativeWidgetBounds(transform, transform); } }
 
 	// Moves the contents back inside the clip range: contents larger than the view must cover it, smaller ones
 	// must lie inside it. Returns whether it moved. The stand-in always moves at once.
@@ -138,8 +132,8 @@ public class UIDraggablePanel : MonoBehaviour {
 		if (p == null || p.clipRange.z <= 0f || p.clipRange.w <= 0f) return false;
 		Bounds b = bounds;
 		Vector4 c = p.clipRange;
-		float dx = scale.x != 0f ? Constrain(b.min.x, b.max.x, c.x - c.z * 0.5f, c.x + c.z * 0.5f, false) : 0f;
-		float dy = scale.y != 0f ? Constrain(b.min.y, b.max.y, c.y - c.w * 0.5f, c.y + c.w * 0.5f, true) : 0f;
+		float dx = Constrain(b.min.x, b.max.x, c.x - c.z * 0.5f, c.x + c.z * 0.5f, false);
+		float dy = Constrain(b.min.y, b.max.y, c.y - c.w * 0.5f, c.y + c.w * 0.5f, true);
 		if (dx == 0f && dy == 0f) return false;
 		MoveRelative(new Vector3(dx, dy, 0f));
 		return true;
@@ -156,7 +150,7 @@ public class UIDraggablePanel : MonoBehaviour {
 	}
 
 	// Moves the contents; the clip range moves back, so the view stays where it is on screen.
-	public void MoveRelative(Vector3 relative) {
+	void MoveRelative(Vector3 relative) {
 		transform.localPosition = transform.localPosition + relative;
 		UIPanel p = GetComponent<UIPanel>();
 		if (p != null) {
@@ -170,35 +164,28 @@ public class UIDraggablePanel : MonoBehaviour {
 
 	void LateUpdate() { UpdateScrollbars(); }
 
-	public void UpdateScrollbars() {
+	// The bar shows the part of the contents in view and how far down it is.
+	void UpdateScrollbars() {
 		UIPanel p = GetComponent<UIPanel>();
-		if (p == null || (horizontalScrollBar == null && verticalScrollBar == null)) return;
+		if (p == null || verticalScrollBar == null) return;
 		Bounds b = bounds;
 		Vector4 c = p.clipRange;
-		if (horizontalScrollBar != null) SetBar(horizontalScrollBar, b.min.x, b.max.x, c.x - c.z * 0.5f, c.x + c.z * 0.5f, false);
-		if (verticalScrollBar != null) SetBar(verticalScrollBar, b.min.y, b.max.y, c.y - c.w * 0.5f, c.y + c.w * 0.5f, true);
-	}
-
-	static void SetBar(UIScrollBar bar, float min, float max, float vMin, float vMax, bool fromTop) {
-		float content = max - min, view = vMax - vMin;
+		float content = b.size.y, view = c.w;
 		if (view <= 0f || content <= view) {
-			bar.barSize = 1f;
-			bar.scrollValue = 0f;
+			verticalScrollBar.barSize = 1f;
+			verticalScrollBar.scrollValue = 0f;
 			return;
 		}
-		bar.barSize = view / content;
-		bar.scrollValue = (fromTop ? max - vMax : vMin - min) / (content - view);
+		verticalScrollBar.barSize = view / content;
+		verticalScrollBar.scrollValue = (b.max.y - (c.y + c.w * 0.5f)) / (content - view);
 	}
 }
 
 public class UIDragObject : MonoBehaviour {
-	// The object moved (its own when null).
-	public Transform target;
-	// Local movement per unit of scroll; a negative delta (scrolling down the page) moves along it.
+	// Local movement of its object per unit of scroll; a negative delta (scrolling down the page) moves along it.
 	public Vector3 scrollMomentum = Vector3.zero;
 
 	void OnScroll(float delta) {
-		Transform t = target != null ? target : transform;
-		t.localPosition = t.localPosition - scrollMomentum * delta;
+		transform.localPosition = transform.localPosition - scrollMomentum * delta;
 	}
 }

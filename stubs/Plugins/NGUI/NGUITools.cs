@@ -104,9 +104,9 @@ public static class NGUIMath {
 		Vector3 min = Vector3.zero, max = Vector3.zero;
 		foreach (UIWidget w in child.GetComponentsInChildren<UIWidget>()) {
 			if (!w.enabled || !w.gameObject.active) continue;
-			Vector2 size = w.relativeSize, pivot = w.pivotOffset;
+			Vector2 size = w.relativeSize;
 			for (int i = 0; i < 4; i++) {
-				Vector3 p = new Vector3(((i & 1) - pivot.x) * size.x, ((i >> 1) - pivot.y) * size.y, 0f);
+				Vector3 p = new Vector3(((i & 1) - 0.5f) * size.x, ((i >> 1) - 0.5f) * size.y, 0f);
 				for (Transform t = w.transform; t != null && t != root; t = t.parent) {
 					Vector3 s = t.localScale;
 					p = t.localPosition + t.localRotation * new Vector3(p.x * s.x, p.y * s.y, p.z * s.z);

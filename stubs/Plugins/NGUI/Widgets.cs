@@ -1,14 +1,10 @@
 // Stand-in for NGUI's widgets (UIWidget, UILabel, UISprite, UIFilledSprite, UITexture) and UIAtlas: they keep
-// their state. As in NGUI, a widget's size is its localScale (pixels) times relativeSize, placed around its pivot.
+// their state. As in NGUI, a widget's size is its localScale (pixels) times relativeSize, centred on its position.
 using System;
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour {
-	public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
-
 	public Color color = Color.white;
-	public Pivot pivot = Pivot.Center;
-	public int depth;
 
 	public float alpha {
 		get { return color.a; }
@@ -17,11 +13,6 @@ public class UIWidget : MonoBehaviour {
 
 	// Size before localScale: 1 x 1 for a sprite or texture, characters by lines for a label.
 	public virtual Vector2 relativeSize { get { return new Vector2(1f, 1f); } }
-
-	// Where the pivot sits inside the widget's rectangle, from its lower-left corner (0..1 each way).
-	public Vector2 pivotOffset {
-		get { int i = (int)pivot; return new Vector2((i % 3) * 0.5f, 1f - (i / 3) * 0.5f); }
-	}
 }
 
 public class UILabel : UIWidget {
@@ -47,7 +38,6 @@ public class UILabel : UIWidget {
 }
 
 public class UISprite : UIWidget {
-	public UIAtlas atlas;
 	public string spriteName;
 
 	// The art's pixel sizes are not here: snaps the scale and position to whole pixels.

@@ -17,7 +17,6 @@ namespace HutongGames.PlayMaker {
 		public string Name;
 		public FsmStateAction[] Actions = new FsmStateAction[0];
 		public FsmTransition[] Transitions = new FsmTransition[0];
-		public Fsm Fsm { get; internal set; }
 
 		public FsmState(string name) { Name = name; }
 
@@ -82,7 +81,6 @@ namespace HutongGames.PlayMaker {
 		}
 
 		void BindState(FsmState s) {
-			s.Fsm = this;
 			foreach (FsmStateAction a in s.Actions) {
 				a.Fsm = this;
 				a.State = s;
@@ -112,7 +110,7 @@ namespace HutongGames.PlayMaker {
 			FsmState from = active;
 			exiting = true;
 			try {
-				foreach (FsmStateAction a in from.Actions) if (a.Enabled) Call(a, 2);
+				foreach (FsmStateAction a in from.Actions) Call(a, 2);
 			} finally { exiting = false; }
 			previous = from;
 			last = t;
@@ -124,19 +122,18 @@ namespace HutongGames.PlayMaker {
 			int n = ++serial;
 			foreach (FsmStateAction a in s.Actions) a.Finished = false;
 			foreach (FsmStateAction a in s.Actions) {
-				if (!a.Enabled) continue;
 				Call(a, 0);
 				if (a.Finished && CheckFinished(s) || serial != n) return;
 			}
 		}
 
-		// Each frame: OnUpdate of the active state's enabled, unfinished actions.
+		// Each frame: OnUpdate of the active state's unfinished actions.
 		public void Update() {
 			FsmState s = active;
 			if (s == null) return;
 			int n = serial;
 			foreach (FsmStateAction a in s.Actions) {
-				if (!a.Enabled || a.Finished) continue;
+				if (a.Finished) continue;
 				Call(a, 1);
 				if (a.Finished && CheckFinished(s) || serial != n) return;
 			}
@@ -151,10 +148,10 @@ namespace HutongGames.PlayMaker {
 			} finally { a.calls--; }
 		}
 
-		// Raises FINISHED when s is active and all its enabled actions are done; true if it did.
+		// Raises FINISHED when s is active and all its actions are done; true if it did.
 		internal bool CheckFinished(FsmState s) {
 			if (s == null || active != s || exiting) return false;
-			foreach (FsmStateAction a in s.Actions) if (a.Enabled && !a.Finished) return false;
+			foreach (FsmStateAction a in s.Actions) if (!a.Finished) return false;
 			Event(FinishedEvent);
 			return true;
 		}

@@ -3,24 +3,19 @@ using System;
 using UnityEngine;
 
 namespace HutongGames.PlayMaker {
+	// The actions' category and tooltip are for PlayMaker's editor; nothing reads them at run time.
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class ActionCategoryAttribute : Attribute {
-		public readonly string Category;
-		public ActionCategoryAttribute(string category) { Category = category; }
+		public ActionCategoryAttribute(string category) {}
 	}
 
 	[AttributeUsage(AttributeTargets.All)]
 	public sealed class TooltipAttribute : Attribute {
-		public readonly string Text;
-		public TooltipAttribute(string text) { Text = text; }
+		public TooltipAttribute(string text) {}
 	}
 
 	public abstract class FsmStateAction {
-		public string Name;
-		public bool Enabled = true;
 		internal int calls;	// > 0 while the Fsm is inside one of this action's On* methods
-
-		protected FsmStateAction() { Name = GetType().Name; }
 
 		public Fsm Fsm { get; internal set; }
 		public GameObject Owner { get; internal set; }
@@ -32,7 +27,7 @@ namespace HutongGames.PlayMaker {
 		public virtual void OnUpdate() {}
 		public virtual void OnExit() {}
 
-		// Marks the action done. When every enabled action of its state is done and the state is
+		// Marks the action done. When every action of its state is done and the state is
 		// still active, the Fsm raises FINISHED: right after the current OnEnter/OnUpdate returns,
 		// or at once when called from elsewhere.
 		public void Finish() {

@@ -4,8 +4,8 @@ using UnityEngine;
 
 public class CharacterShadow : MonoBehaviour
 {
-	public bool inShadowPass;
-	public int framesDrawn;
+	bool inShadowPass;
+	int framesDrawn;
 
 	public void OnPreCull()
 	{

@@ -1,5 +1,6 @@
-// Stand-in for the Flurry analytics plug-in (FlurryAndroid): no service; sessions and events are kept in public
-// static lists for tests and reported for the host's `show` as "event: session start KEY" and "event: NAME k=v k=v".
+// Stand-in for the Flurry analytics plug-in (FlurryAndroid): no service; each onStartSession key is kept in the public
+// static list Sessions for tests, and the calls are reported for the host's `show` as "event: session start KEY" and
+// "event: NAME k=v k=v" (the parameters in their dictionary's order).
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine.StandIn;
@@ -7,8 +8,6 @@ using UnityEngine.StandIn;
 public class FlurryAndroid
 {
 	public static readonly List<string> Sessions = new List<string>();
-	// Each event as reported after "event: ", its parameters in their dictionary's order.
-	public static readonly List<string> Events = new List<string>();
 
 	public static void onStartSession(string apiKey, bool initializeAds, bool enableTestAds)
 	{
@@ -27,7 +26,6 @@ public class FlurryAndroid
 		if (parameters != null)
 			foreach (KeyValuePair<string, string> p in parameters)
 				line.Append(' ').Append(p.Key).Append('=').Append(p.Value);
-		Events.Add(line.ToString());
 		Engine.Report("event: " + line);
 	}
 }

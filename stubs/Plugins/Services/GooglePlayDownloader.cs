@@ -8,8 +8,8 @@ using UnityEngine;
 
 public class GooglePlayDownloader
 {
-	public const string Package = "com.raldania.sgapp";
-	public const int Version = 5;
+	const string Package = "com.raldania.sgapp";
+	const int Version = 5;
 	public static int fetchRequests;
 
 	static string Storage()

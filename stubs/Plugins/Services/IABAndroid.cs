@@ -10,12 +10,10 @@ using UnityEngine.StandIn;
 public class IABAndroid
 {
 	public static bool testAnswerPurchased = false;
-	// The key given to init (kept and reported as "purchase: init KEY"; there is no service to check it against).
-	public static string publicKey;
 
+	// The key is reported as "purchase: init KEY"; there is no service to check it against.
 	public static void init(string key)
 	{
-		publicKey = key;
 		Engine.Report("purchase: init " + key);
 	}
 

@@ -11,13 +11,6 @@ public class MegaStretch : MonoBehaviour
 
 public class MegaModifyObject : MonoBehaviour
 {
-	// Number of frames the modifiers were applied on (only while enabled, as the real one works only then).
-	public int framesApplied;
-
-	void LateUpdate()
-	{
-		framesApplied++;
-	}
 }
 
 namespace BrataLix
@@ -26,7 +19,6 @@ namespace BrataLix
 	{
 		public class Page
 		{
-			public Texture front, back;
 		}
 
 		public List<Page> pages = new List<Page>();
@@ -36,19 +28,6 @@ namespace BrataLix
 		public float bookalpha {
 			get { return alpha; }
 			set { alpha = Mathf.Clamp(value, 0f, 100f); }
-		}
-
-		public int NumPages {
-			get { return pages.Count; }
-		}
-
-		// The turn in pages (fractional) and the page being turned now.
-		public float Flip {
-			get { return alpha * 0.01f * pages.Count; }
-		}
-
-		public int page {
-			get { return System.Math.Min((int)Flip, System.Math.Max(pages.Count - 1, 0)); }
 		}
 	}
 }

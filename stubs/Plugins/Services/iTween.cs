@@ -1,9 +1,10 @@
 // Stand-in for the iTween plug-in: each tween the game starts (move, rotate, shake, audio, camera fade, Stab) is an
 // iTween component on the tweened object that runs for real over its time in Update (after its delay, eased), then
-// sends "oncomplete" (with "oncompleteparams") to "oncompletetarget" (a GameObject or a component's object) or to the
-// tweened object, and removes itself. The *Update calls move one eased frame toward their target at once.
+// sends "oncomplete" to "oncompletetarget" (a GameObject or a component's object) or to the tweened object, and
+// removes itself. The *Update calls move one eased frame toward their target at once.
 // The camera fade is an object "iTween Camera Fade" whose CameraFade.alpha tweens (nothing is drawn).
-// Default ease: easeOutExpo; also linear, easeInOutExpo, easeInOutBack; any other name eases in and out (sine).
+// Eases: easeInOutExpo, easeInOutBack, and easeOutExpo for any other name (the default); loopType "pingPong" runs
+// a tween back and forth without end.
 using System.Collections;
 using UnityEngine;
 
@@ -20,10 +21,9 @@ public class iTween : MonoBehaviour
 	protected enum Kind { MoveTo, MoveBy, RotateTo, RotateBy, Shake, Audio, Fade, Stab }
 
 	const float Rad2Deg = 57.29578f;
-	public static GameObject cameraFade;
-	public string tweenName;
-	public float time, delay;
-	public bool ignoreTimeScale;
+	static GameObject cameraFade;
+	float time, delay;
+	bool ignoreTimeScale;
 	Kind kind;
 	Hashtable args;
 	string easeType, loopType;
@@ -45,8 +45,8 @@ public class iTween : MonoBehaviour
 		return h;
 	}
 
-	// Real iTween warms up its machinery here; the stand-in has nothing to prepare, tweens start on their own.
-	public static void Init(GameObject target) { }
+	// As in iTween: an empty MoveBy, so the object has run a tween before its first real one.
+	public static void Init(GameObject target) { MoveBy(target, Vector3.zero, 0f); }
 
 	public static void MoveTo(GameObject target, Hashtable args) { Launch(target, args, Kind.MoveTo); }
 	public static void MoveAdd(GameObject target, Hashtable args) { Launch(target, args, Kind.MoveBy); }
@@ -159,15 +159,13 @@ public class iTween : MonoBehaviour
 		return a;
 	}
 
-	// A Vector3 argument, or a Transform's position (eulerAngles when angles), then "x"/"y"/"z" override.
+	// A Vector3 argument, or a Transform's position (eulerAngles when angles), then "x" overrides.
 	static Vector3 Read(Hashtable a, string key, bool angles, Vector3 v)
 	{
 		object o = a[key];
 		if (o is Vector3) v = (Vector3)o;
 		else if (o is Transform) v = angles ? ((Transform)o).eulerAngles : ((Transform)o).position;
 		if (a.Contains("x")) v.x = F(a["x"]);
-		if (a.Contains("y")) v.y = F(a["y"]);
-		if (a.Contains("z")) v.z = F(a["z"]);
 		return v;
 	}
 
@@ -195,7 +193,6 @@ public class iTween : MonoBehaviour
 		iTween t = target.AddComponent<iTween>();
 		t.kind = kind;
 		t.args = a;
-		t.tweenName = a.Contains("name") ? (string)a["name"] : null;
 		t.time = a.Contains("time") ? F(a["time"]) : 1f;
 		t.delay = a.Contains("delay") ? F(a["delay"]) : 0f;
 		t.ignoreTimeScale = a.Contains("ignoretimescale") && (bool)a["ignoretimescale"];
@@ -237,8 +234,10 @@ public class iTween : MonoBehaviour
 		float p = time <= 0f ? 1f : Mathf.Clamp(elapsed / time, 0f, 1f);
 		Apply(p);
 		if (p < 1f) return;
-		if (loopType == "loop" || loopType == "pingpong") {
-			if (loopType == "pingpong") { Vector3 s = from; from = to; to = s; }
+		if (loopType == "pingpong") {
+			Vector3 s = from;
+			from = to;
+			to = s;
 			elapsed = 0f;
 			return;
 		}
@@ -271,8 +270,7 @@ public class iTween : MonoBehaviour
 			shakeOffset = Vector3.zero;
 			break;
 		case Kind.Audio:
-			source = args["audiosource"] as AudioSource;
-			if (source == null) source = GetComponent<AudioSource>();
+			source = GetComponent<AudioSource>();
 			if (source == null) { Halt(); return; }
 			from = new Vector3(source.volume, source.pitch, 0f);
 			to = new Vector3(args.Contains("volume") ? F(args["volume"]) : from.x, args.Contains("pitch") ? F(args["pitch"]) : from.y, 0f);
@@ -286,8 +284,6 @@ public class iTween : MonoBehaviour
 		case Kind.Stab:
 			source = GetComponent<AudioSource>();
 			if (source == null) source = gameObject.AddComponent<AudioSource>();
-			if (args.Contains("volume")) source.volume = F(args["volume"]);
-			if (args.Contains("pitch")) source.pitch = F(args["pitch"]);
 			AudioClip clip = args["audioclip"] as AudioClip;
 			if (clip != null) source.PlayOneShot(clip);
 			break;
@@ -317,8 +313,6 @@ public class iTween : MonoBehaviour
 		if (t <= 0f) return 0f;
 		if (t >= 1f) return 1f;
 		switch (type) {
-		case "linear": return t;
-		case "easeoutexpo": return 1f - (float)System.Math.Pow(2, -10 * t);
 		case "easeinoutexpo":
 			return t < 0.5f ? (float)System.Math.Pow(2, 20 * t - 10) / 2f : 1f - (float)System.Math.Pow(2, 10 - 20 * t) / 2f;
 		case "easeinoutback": {
@@ -328,7 +322,7 @@ public class iTween : MonoBehaviour
 			u -= 2f;
 			return (u * u * ((s + 1f) * u + s) + 2f) / 2f;
 		}
-		default: return 0.5f - 0.5f * (float)System.Math.Cos(t * System.Math.PI);
+		default: return 1f - (float)System.Math.Pow(2, -10 * t);
 		}
 	}
 
@@ -340,8 +334,6 @@ public class iTween : MonoBehaviour
 		if (o is GameObject) target = (GameObject)o;
 		else if (o is Component) target = (Component)o != null ? ((Component)o).gameObject : null;
 		if (target == null) return;
-		string message = (string)args["oncomplete"];
-		if (args.Contains("oncompleteparams")) target.SendMessage(message, args["oncompleteparams"]);
-		else target.SendMessage(message);
+		target.SendMessage((string)args["oncomplete"]);
 	}
 }

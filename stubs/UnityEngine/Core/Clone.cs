@@ -37,7 +37,7 @@ namespace UnityEngine.StandIn {
 		static GameObject CopyTree(GameObject src, Transform parent, Dictionary<object, object> map, List<Component> pairs) {
 			GameObject g = new GameObject(src.name_);
 			map[src] = g;
-			g.tag_ = src.tag_; g.layer = src.layer; g.active_ = src.active_; g.isStatic = src.isStatic; g.hideFlags = src.hideFlags;
+			g.tag_ = src.tag_; g.layer = src.layer; g.active_ = src.active_;
 			Transform st = src.transform, t = g.transform;
 			map[st] = t;
 			t.lp_ = st.lp_; t.lr_ = st.lr_; t.ls_ = st.ls_;

@@ -24,7 +24,7 @@ namespace UnityEngine.StandIn {
 		static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 		static List<string> reports = new List<string>();
 
-		// ---- public plumbing (contract) ----
+		// ---- scenes, prefabs and reports, for the host ----
 		public static void RegisterScene(string name, Action build) {
 			if (!scenes.ContainsKey(name)) sceneOrder.Add(name);
 			scenes[name] = build;
@@ -86,7 +86,6 @@ namespace UnityEngine.StandIn {
 			loads.Add(new KeyValuePair<string, AsyncOperation>(name, op));
 			return op;
 		}
-		internal static bool LoadPending { get { return loads.Count > 0; } }
 
 		public static void Run(float seconds) {
 			int n = (int)Math.Ceiling(seconds / FrameStep - 1e-3);
@@ -99,7 +98,7 @@ namespace UnityEngine.StandIn {
 			Flush();
 			RunStarts();
 			Time.fixedAccum += Time.deltaTime;
-			while (Time.fixedDeltaTime > 0f && Time.fixedAccum >= Time.fixedDeltaTime - 1e-5f) {
+			while (Time.fixedAccum >= Time.fixedDeltaTime - 1e-5f) {
 				Time.fixedAccum -= Time.fixedDeltaTime;
 				Time.inFixed = true;
 				try {
@@ -113,7 +112,7 @@ namespace UnityEngine.StandIn {
 			RunRoutines();
 			RunStarts();
 			Each(m => m.lateUpdate);
-			GUI.LastLabels.Clear();
+			GUI.BeginFrame();
 			Each(m => m.onGUI);
 			RunDestroys();
 			if (loads.Count > 0) {
@@ -217,7 +216,7 @@ namespace UnityEngine.StandIn {
 			if (c.on_) { c.on_ = false; if (c.msgs_.onDisable != null) Call(c, c.msgs_.onDisable, null); }
 			if (c.awoken_ && c.msgs_.onDestroy != null) Call(c, c.msgs_.onDestroy, null);
 			c.dead_ = true;
-			if (c is MonoBehaviour) StopRoutines((MonoBehaviour)c, r => true);
+			if (c is MonoBehaviour) StopRoutines((MonoBehaviour)c);
 		}
 
 		// ---- messages ----
@@ -279,32 +278,23 @@ namespace UnityEngine.StandIn {
 			catch (Exception x) { LogException(x); }
 			return null;
 		}
-		// mode 0: the object, 1: it and its descendants, 2: it and its ancestors.
-		internal static void Send(GameObject g, string name, object value, bool hasValue, SendMessageOptions opt, int mode) {
-			List<GameObject> targets = new List<GameObject>();
-			if (mode == 1) Descend(g, targets);
-			else for (Transform t = g.transform; (object)t != null; t = mode == 2 ? t.parent_ : null) targets.Add(t.gameObject);
+		// Calls the method of that name on each live component of the object.
+		internal static void Send(GameObject g, string name, object value, bool hasValue, SendMessageOptions opt) {
 			bool got = false;
-			foreach (GameObject o in targets)
-				foreach (Component c in o.comps_.ToArray()) {
-					if (c.dead_) continue;
-					MethodInfo m = FindMethod(c.GetType(), name, hasValue && value != null);
-					if (m == null) continue;
-					got = true;
-					ParameterInfo[] ps = m.GetParameters();
-					object[] args = null;
-					if (ps.Length == 1) {
-						try { args = new object[] { Convert(value, ps[0].ParameterType) }; }
-						catch (Exception) { Debug.LogError("SendMessage " + name + ": the argument " + value + " does not fit " + ps[0].ParameterType.Name); continue; }
-					}
-					Call(c, m, args);
+			foreach (Component c in g.comps_.ToArray()) {
+				if (c.dead_) continue;
+				MethodInfo m = FindMethod(c.GetType(), name, hasValue && value != null);
+				if (m == null) continue;
+				got = true;
+				ParameterInfo[] ps = m.GetParameters();
+				object[] args = null;
+				if (ps.Length == 1) {
+					try { args = new object[] { Convert(value, ps[0].ParameterType) }; }
+					catch (Exception) { Debug.LogError("SendMessage " + name + ": the argument " + value + " does not fit " + ps[0].ParameterType.Name); continue; }
 				}
+				Call(c, m, args);
+			}
 			if (!got && opt == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + name + " has no receiver!");
-		}
-		static void Descend(GameObject g, List<GameObject> into) {
-			if (g.dead_) return;
-			into.Add(g);
-			foreach (Transform k in g.transform.kids_.ToArray()) Descend(k.gameObject, into);
 		}
 		internal static void LogException(Exception e) {
 			Console.Error.WriteLine(e.ToString());
@@ -312,21 +302,21 @@ namespace UnityEngine.StandIn {
 		}
 
 		// ---- coroutines ----
-		internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator e, string name) {
+		internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator e) {
 			if (e == null) return null;
 			if (!owner || IsAsset(owner) || !owner.go_.active_) {
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
 			Coroutine co = new Coroutine();
-			co.owner = owner; co.name = name;
+			co.owner = owner;
 			co.stack.Push(e);
 			routines.Add(co);
 			Step(co);
 			return co;
 		}
-		internal static void StopRoutines(MonoBehaviour owner, Predicate<Coroutine> which) {
-			foreach (Coroutine r in routines) if (!r.done && (object)r.owner == (object)owner && which(r)) r.done = true;
+		internal static void StopRoutines(MonoBehaviour owner) {
+			foreach (Coroutine r in routines) if (!r.done && (object)r.owner == (object)owner) r.done = true;
 		}
 		static void Step(Coroutine co) {
 			while (!co.done) {
@@ -368,7 +358,7 @@ namespace UnityEngine.StandIn {
 			routines.RemoveAll(r => r.done);
 		}
 
-		// ---- helpers ----
+		// ---- typed arrays and component types by name ----
 		internal static T[] Typed<T>(Type type, List<T> items) {
 			Type el = typeof(T).IsAssignableFrom(type) && !type.IsInterface ? type : typeof(T);
 			Array a = Array.CreateInstance(el, items.Count);

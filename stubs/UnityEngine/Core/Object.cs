@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's Object base class (null-like when destroyed, Instantiate, Destroy, Find),
-// ScriptableObject, TextAsset, HideFlags, SendMessageOptions and the script attributes the game uses.
+// ScriptableObject, TextAsset, SendMessageOptions and the script attributes the game uses.
 using System;
 using System.Collections.Generic;
 using UnityEngine.StandIn;
@@ -14,8 +14,6 @@ namespace UnityEngine {
 		public Object() { asset_ = Engine.building > 0; }
 
 		public virtual string name { get { return name_; } set { name_ = value; } }
-		public HideFlags hideFlags { get; set; }
-		public int GetInstanceID() { return id_; }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
 		static bool IsNull(Object o) { return (object)o == null || o.dead_; }
@@ -43,12 +41,6 @@ namespace UnityEngine {
 			if (Engine.IsAsset(obj)) { Debug.LogError("Destroying assets is not permitted: " + obj.name); return; }
 			Engine.destroys.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
 		}
-		public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) {
-			if (IsNull(obj)) return;
-			if (Engine.IsAsset(obj) && !allowDestroyingAssets) { Debug.LogError("Destroying assets is not permitted: " + obj.name); return; }
-			Engine.DestroyNow(obj, true);
-		}
 		public static void DontDestroyOnLoad(Object target) {
 			GameObject g = target as GameObject;
 			if ((object)g == null && target is Component) g = ((Component)target).gameObject;
@@ -73,46 +65,25 @@ namespace UnityEngine {
 		public static T[] FindObjectsOfType<T>() where T : Object { return (T[])FindObjectsOfType(typeof(T)); }
 	}
 
-	public class ScriptableObject : Object {
-		public static ScriptableObject CreateInstance(Type type) { return (ScriptableObject)Activator.CreateInstance(type, true); }
-		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-	}
+	public class ScriptableObject : Object {}
 
 	public class TextAsset : Object {
-		byte[] data;
 		string str;
-		public TextAsset() : this("") {}
-		public TextAsset(string text) { str = text ?? ""; data = System.Text.Encoding.UTF8.GetBytes(str); }
 		internal TextAsset(string name, byte[] bytes) {
 			this.name = name;
-			data = bytes;
 			str = System.Text.Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF');
 		}
 		public string text { get { return str; } }
-		public byte[] bytes { get { return data; } }
 		public override string ToString() { return str; }
 	}
 
-	[Flags]
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 4, NotEditable = 8, HideAndDontSave = 13 }
 	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
 
-	// Attributes: only read by the editor, except RequireComponent, which AddComponent honours.
+	// Attributes: only read by the editor.
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute {}
-	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute {}
 	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute {}
 	[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute {
 		public string componentMenu;
 		public AddComponentMenu(string menuName) { componentMenu = menuName; }
-	}
-	[AttributeUsage(AttributeTargets.Method)] public sealed class ContextMenu : Attribute {
-		public string menuItem;
-		public ContextMenu(string name) { menuItem = name; }
-	}
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)] public sealed class RequireComponent : Attribute {
-		public Type m_Type0, m_Type1, m_Type2;
-		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
 	}
 }

@@ -46,16 +46,8 @@ namespace UnityEngine {
 
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { object v; return Store.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { object v; return Store.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
-		public static string GetString(string key) { return GetString(key, ""); }
-		public static string GetString(string key, string defaultValue) { object v; return Store.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 		public static void SetInt(string key, int value) { Store[key] = value; }
-		public static void SetFloat(string key, float value) { Store[key] = value; }
-		public static void SetString(string key, string value) { Store[key] = value ?? ""; }
 		public static bool HasKey(string key) { return Store.ContainsKey(key); }
-		public static void DeleteKey(string key) { Store.Remove(key); }
-		public static void DeleteAll() { Store.Clear(); }
 		public static void Save() {
 			List<string> lines = new List<string>();
 			foreach (KeyValuePair<string, object> kv in Store)
@@ -102,6 +94,5 @@ namespace UnityEngine {
 			if ((object)g != null && typeof(Component).IsAssignableFrom(want)) return g.GetComponent(want);
 			return null;
 		}
-		public static void UnloadUnusedAssets() { loaded.Clear(); }
 	}
 }

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine's Transform: a parent/children tree with local position, rotation and scale;
 // world values are the parent's world transform applied to the local ones.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -28,9 +27,8 @@ namespace UnityEngine {
 		public Vector3 lossyScale {
 			get { Vector3 s = ls_; for (Transform t = parent_; (object)t != null; t = t.parent_) s = Vector3.Scale(s, t.ls_); return s; }
 		}
-		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
+		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Matrix4x4 localToWorldMatrix {
 			get {
 				Matrix4x4 m = Matrix4x4.TRS(lp_, lr_, ls_);
@@ -42,44 +40,15 @@ namespace UnityEngine {
 			for (Transform t = this; (object)t != null; t = t.parent_) p = t.lp_ + t.lr_ * Vector3.Scale(t.ls_, p);
 			return p;
 		}
-		public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
 		public Vector3 InverseTransformPoint(Vector3 p) {
 			if ((object)parent_ != null) p = parent_.InverseTransformPoint(p);
 			return Unscale(Quaternion.Inverse(lr_) * (p - lp_), ls_);
 		}
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 TransformDirection(float x, float y, float z) { return TransformDirection(new Vector3(x, y, z)); }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 		static Vector3 Unscale(Vector3 v, Vector3 s) {
 			return new Vector3(s.x == 0f ? 0f : v.x / s.x, s.y == 0f ? 0f : v.y / s.y, s.z == 0f ? 0f : v.z / s.z);
 		}
 
-		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-		public void Translate(Vector3 translation, Space relativeTo) {
-			position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
-		}
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
-		public void Translate(float x, float y, float z, Space relativeTo) { Translate(new Vector3(x, y, z), relativeTo); }
-		public void Rotate(Vector3 eulerAngles) { Rotate(eulerAngles, Space.Self); }
-		public void Rotate(Vector3 eulerAngles, Space relativeTo) {
-			Quaternion q = Quaternion.Euler(eulerAngles);
-			if (relativeTo == Space.Self) lr_ = lr_ * q;
-			else rotation = q * rotation;
-		}
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
-		public void Rotate(float x, float y, float z, Space relativeTo) { Rotate(new Vector3(x, y, z), relativeTo); }
-		public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
-		public void Rotate(Vector3 axis, float angle, Space relativeTo) {
-			if (relativeTo == Space.Self) axis = TransformDirection(axis);
-			rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-		}
-		public void RotateAround(Vector3 point, Vector3 axis, float angle) {
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
-		}
-		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-		public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
 		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp) {
 			Vector3 d = worldPosition - position;
@@ -91,7 +60,6 @@ namespace UnityEngine {
 			get { return parent_; }
 			set { SetParent(value, true); }
 		}
-		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays) {
 			for (Transform t = p; (object)t != null; t = t.parent_) if (t == this) return;
 			Vector3 wp = position, ws = lossyScale;
@@ -111,8 +79,6 @@ namespace UnityEngine {
 		public int childCount { get { return kids_.Count; } }
 		public int GetChildCount() { return kids_.Count; }
 		public Transform GetChild(int index) { return kids_[index]; }
-		public void DetachChildren() { foreach (Transform k in kids_.ToArray()) k.parent = null; }
-		public bool IsChildOf(Transform p) { for (Transform t = this; (object)t != null; t = t.parent_) if (t == p) return true; return false; }
 		public Transform Find(string name) {
 			Transform t = this;
 			foreach (string part in name.Split('/')) {
@@ -123,7 +89,6 @@ namespace UnityEngine {
 			}
 			return t;
 		}
-		public Transform FindChild(string name) { return Find(name); }
 		public IEnumerator GetEnumerator() { return kids_.ToArray().GetEnumerator(); }
 	}
 }

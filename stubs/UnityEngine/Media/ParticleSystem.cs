@@ -11,12 +11,7 @@ namespace UnityEngine {
 		public bool loop { get; set; } = true;
 		public bool playOnAwake { get; set; } = true;
 		public float startLifetime { get; set; } = 5f;
-		public float time { get { return t; } set { t = value; } }
 		public bool isPlaying { get { return on && !paused; } }
-		public bool isPaused { get { return paused; } }
-		public bool isStopped { get { return !on && !paused; } }
-		// True while it plays or particles it emitted are still alive.
-		public bool IsAlive() { return on || clock < dieAt; }
 
 		public void Play() { Play(true); }
 		public void Play(bool withChildren) {
@@ -27,7 +22,6 @@ namespace UnityEngine {
 			});
 		}
 		// Emission ends; the particles already out live on.
-		public void Stop() { Stop(true); }
 		public void Stop(bool withChildren) {
 			Each(withChildren, p => { p.on = p.paused = false; p.t = 0f; p.touched = true; });
 		}

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine's WWW (a real HTTP GET, honouring HTTP_PROXY, on a background task, or a file:// read at once),
 // AssetBundle, Caching and Handheld (a full-screen movie is recorded as "movie: FILE" for the host's `show`).
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Http;
@@ -110,32 +109,23 @@ namespace UnityEngine {
 
 	public static class Caching {
 		internal static readonly System.Collections.Concurrent.ConcurrentDictionary<string, byte[]> store = new System.Collections.Concurrent.ConcurrentDictionary<string, byte[]>();
-		static long limit = -1;
-
-		// The free space of the disk that holds Application.persistentDataPath, unless set.
+		// The free space of the disk that holds Application.persistentDataPath.
 		public static long maximumAvailableDiskSpace {
 			get {
-				if (limit >= 0) return limit;
 				string path = Path.GetFullPath(Application.persistentDataPath);
 				DriveInfo best = null;
 				foreach (DriveInfo d in DriveInfo.GetDrives())
 					if (path.StartsWith(d.RootDirectory.FullName) && (best == null || d.RootDirectory.FullName.Length > best.RootDirectory.FullName.Length)) best = d;
 				try { return best != null ? best.AvailableFreeSpace : 0L; } catch (IOException) { return 0L; }
 			}
-			set { limit = value; }
 		}
 		public static bool IsVersionCached(string url, int version) { return store.ContainsKey(url + "#" + version); }
-		public static bool CleanCache() { store.Clear(); return true; }
 	}
 
-	public enum FullScreenMovieControlMode { Full = 0, Minimal = 1, CancelOnInput = 2, Hidden = 3 }
-	public enum FullScreenMovieScalingMode { None = 0, AspectFit = 1, AspectFill = 2, Fill = 3 }
+	public enum FullScreenMovieControlMode { CancelOnInput = 2, Hidden = 3 }
 
 	public static class Handheld {
-		public static bool PlayFullScreenMovie(string path) { return PlayFullScreenMovie(path, Color.black, FullScreenMovieControlMode.Full, FullScreenMovieScalingMode.AspectFit); }
-		public static bool PlayFullScreenMovie(string path, Color bgColor) { return PlayFullScreenMovie(path, bgColor, FullScreenMovieControlMode.Full, FullScreenMovieScalingMode.AspectFit); }
-		public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode) { return PlayFullScreenMovie(path, bgColor, controlMode, FullScreenMovieScalingMode.AspectFit); }
-		public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode, FullScreenMovieScalingMode scalingMode) {
+		public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode) {
 			Engine.Report("movie: " + path);
 			return true;
 		}

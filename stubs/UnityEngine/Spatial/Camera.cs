@@ -1,44 +1,20 @@
-// Stand-in for the Unity engine's Camera: perspective (vertical fieldOfView) and orthographic projections over a
-// viewport rect of the 1024x768 screen, for rays from screen or viewport points and for points between spaces.
+// Stand-in for the Unity engine's Camera: perspective (vertical fieldOfView) and orthographic projections over the
+// whole 1024x768 screen, for rays from screen or viewport points and for points between spaces.
 // Nothing is drawn. The view follows the transform's position and rotation (its scale does not matter).
 using System;
-using System.Collections.Generic;
-using UnityEngine.StandIn;
 
 namespace UnityEngine {
 	public class Camera : Behaviour {
 		public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f;
 		public bool orthographic;
 		public float orthographicSize = 5f;
-		public float depth;
 		public int cullingMask = -1;
-		public Rect rect = new Rect(0f, 0f, 1f, 1f);
-		float aspect_;
 
-		public float aspect { get { return aspect_ > 0f ? aspect_ : pixelWidth / pixelHeight; } set { aspect_ = value; } }
-		public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); } }
-		public float pixelWidth { get { return rect.width * Screen.width; } }
-		public float pixelHeight { get { return rect.height * Screen.height; } }
-
-		// The enabled cameras of active scene objects, lowest depth first; main is the first tagged "MainCamera".
-		public static Camera[] allCameras {
-			get {
-				List<Camera> list = new List<Camera>();
-				foreach (Object o in Object.FindObjectsOfType(typeof(Camera))) {
-					Camera c = o as Camera;
-					if (c != null && c.enabled && c.gameObject.active && !Engine.IsAsset(c)) list.Add(c);
-				}
-				Camera[] all = list.ToArray();
-				Array.Sort(all, (a, b) => a.depth.CompareTo(b.depth));
-				return all;
-			}
-		}
-		public static Camera main {
-			get {
-				foreach (Camera c in allCameras) if (c.CompareTag("MainCamera")) return c;
-				return null;
-			}
-		}
+		// The view covers the whole screen.
+		public Rect pixelRect { get { return new Rect(0f, 0f, Screen.width, Screen.height); } }
+		public float pixelWidth { get { return Screen.width; } }
+		public float pixelHeight { get { return Screen.height; } }
+		public float aspect { get { return pixelWidth / pixelHeight; } }
 
 		// Half the view's height at distance z along the forward axis.
 		float HalfHeight(float z) { return orthographic ? orthographicSize : (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * z; }
@@ -63,12 +39,7 @@ namespace UnityEngine {
 			Rect r = pixelRect;
 			return new Vector3((s.x - r.x) / r.width, (s.y - r.y) / r.height, s.z);
 		}
-		public Vector3 ViewportToScreenPoint(Vector3 v) {
-			Rect r = pixelRect;
-			return new Vector3(r.x + v.x * r.width, r.y + v.y * r.height, v.z);
-		}
 		public Ray ScreenPointToRay(Vector3 s) { return ViewportPointToRay(ScreenToViewportPoint(s)); }
 		public Vector3 ScreenToWorldPoint(Vector3 s) { return ViewportToWorldPoint(ScreenToViewportPoint(s)); }
-		public Vector3 WorldToScreenPoint(Vector3 p) { return ViewportToScreenPoint(WorldToViewportPoint(p)); }
 	}
 }

@@ -6,13 +6,11 @@ using System;
 namespace UnityEngine {
 	public struct NavMeshHit {
 		public Vector3 position;
-		public float distance;
-		public int mask;
-		public bool hit;
 	}
 
 	public class NavMeshAgent : Behaviour {
-		public float speed = 3.5f, angularSpeed = 120f, stoppingDistance;
+		public float speed = 3.5f;
+		const float AngularSpeed = 120f;   // degrees a second, Unity's default
 		public bool updatePosition = true, updateRotation = true;
 		public int walkableMask = -1;
 		bool hasPath_, stopped, destSet;
@@ -21,9 +19,8 @@ namespace UnityEngine {
 		public bool hasPath { get { return hasPath_; } }
 		public Vector3 velocity { get { return velocity_; } }
 		// The last destination asked for (kept after the path ends or is reset); the agent's place before any.
-		public Vector3 destination { get { return destSet ? dest : transform.position; } set { SetDestination(value); } }
+		public Vector3 destination { get { return destSet ? dest : transform.position; } }
 		public Vector3 pathEndPosition { get { return destination; } }
-		public float remainingDistance { get { return hasPath_ ? Flat(dest - transform.position).magnitude : 0f; } }
 
 		public bool SetDestination(Vector3 target) {
 			dest = target;
@@ -38,11 +35,9 @@ namespace UnityEngine {
 		// Follows the path maxDistance (on the floor) ahead: true, at the path's end, when the path ends sooner.
 		public bool SamplePathPosition(int areaMask, float maxDistance, out NavMeshHit hit) {
 			Vector3 p = transform.position, to = hasPath_ ? Flat(dest - p) : Vector3.zero;
-			float left = to.magnitude;
-			hit = new NavMeshHit { mask = 1, hit = left <= maxDistance };
-			hit.distance = Math.Min(left, maxDistance);
-			hit.position = left > 0f ? p + (dest - p) * (hit.distance / left) : p;
-			return hit.hit;
+			float left = to.magnitude, d = Math.Min(left, maxDistance);
+			hit = new NavMeshHit { position = left > 0f ? p + (dest - p) * (d / left) : p };
+			return left <= maxDistance;
 		}
 
 		static Vector3 Flat(Vector3 v) { v.y = 0f; return v; }
@@ -52,7 +47,7 @@ namespace UnityEngine {
 			float dt = Time.deltaTime;
 			if (!hasPath_ || stopped || !updatePosition || dt <= 0f) return;
 			Vector3 p = transform.position, to = Flat(dest - p);
-			float left = to.magnitude - stoppingDistance;
+			float left = to.magnitude;
 			if (left > 1e-4f) {
 				Vector3 dir = to.normalized;
 				float step = Math.Min(speed * dt, left);
@@ -60,7 +55,7 @@ namespace UnityEngine {
 				q.y = p.y + (dest.y - p.y) * (step / left);
 				transform.position = q;
 				velocity_ = dir * (step / dt);
-				if (updateRotation) transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(dir), angularSpeed * dt);
+				if (updateRotation) transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(dir), AngularSpeed * dt);
 				left -= step;
 			}
 			if (left <= 1e-4f) hasPath_ = false;

@@ -10,39 +10,27 @@ namespace UnityEngine {
 	public static class Physics {
 		public const int IgnoreRaycastLayer = 1 << 2;
 		public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-		public const int AllLayers = -1;
-		public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
+		internal static readonly Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) {
-			RaycastHit hit;
-			return Cast(origin, direction, distance, layerMask, out hit, null);
-		}
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) {
-			return Cast(origin, direction, distance, layerMask, out hitInfo, null);
+			return Cast(origin, direction, distance, layerMask, out hitInfo);
 		}
 		public static bool Raycast(Ray ray, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) {
 			RaycastHit hit;
-			return Cast(ray.origin, ray.direction, distance, layerMask, out hit, null);
+			return Cast(ray.origin, ray.direction, distance, layerMask, out hit);
 		}
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) {
-			return Cast(ray.origin, ray.direction, distance, layerMask, out hitInfo, null);
-		}
-		public static RaycastHit[] RaycastAll(Ray ray, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) {
-			List<RaycastHit> all = new List<RaycastHit>();
-			RaycastHit hit;
-			Cast(ray.origin, ray.direction, distance, layerMask, out hit, all);
-			return all.ToArray();
+			return Cast(ray.origin, ray.direction, distance, layerMask, out hitInfo);
 		}
 
 		// The nearest hit among the enabled colliders of active scene objects on the mask's layers; triggers count,
 		// and a ray that starts inside a collider does not hit it (as in Unity).
-		static bool Cast(Vector3 origin, Vector3 direction, float distance, int mask, out RaycastHit hit, List<RaycastHit> all) {
+		static bool Cast(Vector3 origin, Vector3 direction, float distance, int mask, out RaycastHit hit) {
 			hit = new RaycastHit();
 			bool got = false;
 			foreach (Collider c in Live()) {
 				RaycastHit h;
 				if ((mask & (1 << c.gameObject.layer)) == 0 || !c.Raycast(new Ray(origin, direction), out h, distance)) continue;
-				if (all != null) all.Add(h);
 				if (!got || h.distance < hit.distance) { hit = h; got = true; }
 			}
 			return got;
@@ -66,11 +54,8 @@ namespace UnityEngine {
 			public override bool Equals(object o) { return o is Pair && Equals((Pair)o); }
 			public override int GetHashCode() { return RuntimeHelpers.GetHashCode(a) ^ RuntimeHelpers.GetHashCode(b); }
 		}
-		class Contact {
-			public bool trigger;
-			public Vector3 normal, point, relVel;   // normal points from b to a
-		}
-		static Dictionary<Pair, Contact> touching = new Dictionary<Pair, Contact>();
+		// The pairs that touch, each with whether it is a trigger contact.
+		static Dictionary<Pair, bool> touching = new Dictionary<Pair, bool>();
 
 		// Called by the loop after each FixedUpdate step.
 		internal static void Simulate(float dt) {
@@ -84,7 +69,7 @@ namespace UnityEngine {
 			Shape[] shapes = new Shape[n];
 			Component[] bodies = new Component[n];
 			for (int i = 0; i < n; i++) bodies[i] = Body(cols[i]);
-			Dictionary<Pair, Contact> now = new Dictionary<Pair, Contact>();
+			Dictionary<Pair, bool> now = new Dictionary<Pair, bool>();
 			// Only something that moves (a rigidbody, or an object walked by a NavMeshAgent) meets anything.
 			for (int i = 0; i < n; i++) {
 				if (bodies[i] == null) continue;
@@ -95,23 +80,22 @@ namespace UnityEngine {
 					bool trigger = a.isTrigger || b.isTrigger;
 					if (!trigger && Inv(ra) == 0f && Inv(rb) == 0f) continue;
 					Shape sa = shapes[i] ?? (shapes[i] = a.GetShape()), sb = shapes[j] ?? (shapes[j] = b.GetShape());
-					Vector3 normal, point;
+					Vector3 normal;
 					float depth;
-					if (!Shape.Overlap(sa, sb, out normal, out depth, out point)) continue;
-					Contact c = new Contact { trigger = trigger, normal = normal, point = point, relVel = Vel(ra) - Vel(rb) };
-					now[new Pair { a = a, b = b }] = c;
+					if (!Shape.Overlap(sa, sb, out normal, out depth)) continue;
+					now[new Pair { a = a, b = b }] = trigger;
 					if (!trigger) Resolve(ra, rb, normal, depth);
 				}
 			}
-			Dictionary<Pair, Contact> before = touching;
+			Dictionary<Pair, bool> before = touching;
 			touching = now;
-			foreach (KeyValuePair<Pair, Contact> p in now) {
-				Contact old;
-				Tell(p.Key, p.Value, before.TryGetValue(p.Key, out old) && old.trigger == p.Value.trigger ? "Stay" : "Enter");
+			foreach (KeyValuePair<Pair, bool> p in now) {
+				bool old;
+				Tell(p.Key, p.Value, before.TryGetValue(p.Key, out old) && old == p.Value ? "Stay" : "Enter");
 			}
-			foreach (KeyValuePair<Pair, Contact> p in before) {
-				Contact c;
-				if (!now.TryGetValue(p.Key, out c) || c.trigger != p.Value.trigger) Tell(p.Key, p.Value, "Exit");
+			foreach (KeyValuePair<Pair, bool> p in before) {
+				bool trigger;
+				if (!now.TryGetValue(p.Key, out trigger) || trigger != p.Value) Tell(p.Key, p.Value, "Exit");
 			}
 		}
 
@@ -143,20 +127,14 @@ namespace UnityEngine {
 			if (ib > 0f) rb.velocity -= normal * (j * ib);
 		}
 
-		static void Tell(Pair p, Contact c, string phase) {
-			if (c.trigger) {
+		static void Tell(Pair p, bool trigger, string phase) {
+			if (trigger) {
 				Send(p.a, "OnTrigger" + phase, p.b);
 				Send(p.b, "OnTrigger" + phase, p.a);
 				return;
 			}
-			bool exit = phase == "Exit";
-			Send(p.a, "OnCollision" + phase, Hit(p.a, p.b, c.normal, c.point, c.relVel, exit));
-			Send(p.b, "OnCollision" + phase, Hit(p.b, p.a, -c.normal, c.point, -c.relVel, exit));
-		}
-		static Collision Hit(Collider self, Collider other, Vector3 normal, Vector3 point, Vector3 relVel, bool exit) {
-			ContactPoint[] contacts = exit ? new ContactPoint[0]
-				: new ContactPoint[] { new ContactPoint { point = point, normal = normal, thisCollider = self, otherCollider = other } };
-			return new Collision { collider = other, relativeVelocity = relVel, contacts = contacts };
+			Send(p.a, "OnCollision" + phase, new Collision());
+			Send(p.b, "OnCollision" + phase, new Collision());
 		}
 		// Destroyed or inactive objects get nothing; their partners still get the Exit.
 		static void Send(Collider to, string message, object arg) {
@@ -229,16 +207,15 @@ namespace UnityEngine {
 		}
 
 		// Whether a and b touch; normal points from b to a, depth is how far they sink into each other.
-		public static bool Overlap(Shape a, Shape b, out Vector3 normal, out float depth, out Vector3 point) {
+		public static bool Overlap(Shape a, Shape b, out Vector3 normal, out float depth) {
 			if (a.sphere && b.sphere) {
 				Vector3 d = a.c - b.c;
 				float m = d.magnitude;
 				normal = m > 1e-6f ? d / m : Vector3.up;
 				depth = a.r + b.r - m;
-				point = b.c + normal * b.r;
 			} else if (a.sphere || b.sphere) {
 				Shape s = a.sphere ? a : b, box = a.sphere ? b : a;
-				point = box.Closest(s.c);
+				Vector3 point = box.Closest(s.c);
 				Vector3 d = s.c - point;
 				float m = d.magnitude;
 				if (m > 1e-6f) {
@@ -269,7 +246,6 @@ namespace UnityEngine {
 					float dist = Vector3.Dot(dc, axis), o = a.Reach(axis) + b.Reach(axis) - Math.Abs(dist);
 					if (o < depth) { depth = o; normal = dist >= 0f ? axis : -axis; }
 				}
-				point = b.Closest(a.c);
 			}
 			return depth > -Skin;
 		}
@@ -310,37 +286,25 @@ namespace UnityEngine {
 	}
 
 	public class SphereCollider : Collider {
-		public Vector3 center = Vector3.zero;
 		public float radius = 0.5f;
-		internal override Shape GetShape() { return Shape.Make(transform, center, Vector3.zero, radius, true); }
+		internal override Shape GetShape() { return Shape.Make(transform, Vector3.zero, Vector3.zero, radius, true); }
 	}
 
 	public class Rigidbody : Component {
-		public Vector3 velocity, angularVelocity;
-		public bool useGravity = true, isKinematic;
-		public float mass = 1f, drag, angularDrag = 0.05f;
-		Vector3 accel, kick;   // pending from AddForce until the next step
+		public Vector3 velocity;
+		public bool isKinematic;
+		public float mass = 1f;
+		Vector3 accel;   // pending from AddForce until the next step
 
-		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) {
-			float m = mass > 0f ? mass : 1f;
-			switch (mode) {
-			case ForceMode.Force: accel += force / m; break;
-			case ForceMode.Acceleration: accel += force; break;
-			case ForceMode.Impulse: kick += force / m; break;
-			default: kick += force; break;
-			}
-		}
+		// A force, applied over the next step.
+		public void AddForce(Vector3 force) { accel += force / (mass > 0f ? mass : 1f); }
 
 		internal void Step(float dt) {
-			Vector3 a = accel, k = kick;
-			accel = kick = Vector3.zero;
+			Vector3 a = accel;
+			accel = Vector3.zero;
 			if (isKinematic) return;
-			velocity += k + (a + (useGravity ? Physics.gravity : Vector3.zero)) * dt;
-			velocity *= Mathf.Clamp01(1f - drag * dt);
-			angularVelocity *= Mathf.Clamp01(1f - angularDrag * dt);
+			velocity += (a + Physics.gravity) * dt;
 			transform.position += velocity * dt;
-			float w = angularVelocity.magnitude;
-			if (w > 0f) transform.rotation = Quaternion.AngleAxis(w * dt * Mathf.Rad2Deg, angularVelocity) * transform.rotation;
 		}
 	}
 }
