@@ -45,7 +45,7 @@ public class iTween : MonoBehaviour
 		return h;
 	}
 
-	// As in iTween: an empty MoveBy, so the object has run a tween before its first real one.
+	// Prepares the object: an empty MoveBy runs before its first real tween.
 	public static void Init(GameObject target) { MoveBy(target, Vector3.zero, 0f); }
 
 	public static void MoveTo(GameObject target, Hashtable args) { Launch(target, args, Kind.MoveTo); }
