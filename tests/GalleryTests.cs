@@ -111,6 +111,12 @@ public class GalleryTests
 		Near(0, 0, 6.08f, Pos("Player"));
 		Assert.False(Find("ArrowMesh").renderer.enabled);
 		Assert.False(Find("Footsteps").audio.isPlaying);
+		// A tap while walking cuts the walk short about a metre on, on the floor.
+		p.Run("tap 0.5 0.2", "wait 0.5");
+		float z = Pos("Player").z;
+		p.Run("tap 0.8 0.8", "wait 2");
+		Near(0, 0, z + 1.1f, Pos("Player"));
+		Near(0, 0, z + 1.1f, Pos("NavArrow"));
 	}
 
 	[Fact]

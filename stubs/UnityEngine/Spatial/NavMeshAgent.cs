@@ -1,6 +1,7 @@
-// Stand-in for the Unity engine's NavMeshAgent and NavMeshHit: there is no navigation mesh, so a path is the
-// straight line from where the agent stands to its destination, measured on the floor; the agent climbs or goes
-// down evenly along it to the destination's height (stairs to another level).
+// Stand-in for the Unity engine's NavMeshAgent and NavMeshHit: there is no navigation mesh, so the walkable surface
+// is the solid still colliders (floors, stairs, platforms), a destination is taken down onto the one under it, and a
+// path is the straight line from where the agent stands to that point, measured on the floor; the agent climbs or
+// goes down evenly along it to the destination's height (stairs to another level).
 using System;
 
 namespace UnityEngine {
@@ -22,8 +23,11 @@ namespace UnityEngine {
 		public Vector3 destination { get { return destSet ? dest : transform.position; } }
 		public Vector3 pathEndPosition { get { return destination; } }
 
+		const float StepHeight = 0.5f;   // a destination this little under a surface is still taken onto it
+
 		public bool SetDestination(Vector3 target) {
-			dest = target;
+			RaycastHit ground;
+			dest = Physics.Ground(target + Vector3.up * StepHeight, out ground) ? ground.point : target;
 			destSet = hasPath_ = true;
 			stopped = false;
 			return true;

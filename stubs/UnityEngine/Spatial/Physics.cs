@@ -26,11 +26,18 @@ namespace UnityEngine {
 		// The nearest hit among the enabled colliders of active scene objects on the mask's layers; triggers count,
 		// and a ray that starts inside a collider does not hit it (as in Unity).
 		static bool Cast(Vector3 origin, Vector3 direction, float distance, int mask, out RaycastHit hit) {
+			return Cast(origin, direction, distance, c => (mask & (1 << c.gameObject.layer)) != 0, out hit);
+		}
+		// The ground under a point: the nearest solid collider straight below that nothing moves (floors, stairs).
+		internal static bool Ground(Vector3 origin, out RaycastHit hit) {
+			return Cast(origin, Vector3.down, Mathf.Infinity, c => !c.isTrigger && Body(c) == null, out hit);
+		}
+		static bool Cast(Vector3 origin, Vector3 direction, float distance, Func<Collider, bool> counts, out RaycastHit hit) {
 			hit = new RaycastHit();
 			bool got = false;
 			foreach (Collider c in Live()) {
 				RaycastHit h;
-				if ((mask & (1 << c.gameObject.layer)) == 0 || !c.Raycast(new Ray(origin, direction), out h, distance)) continue;
+				if (!counts(c) || !c.Raycast(new Ray(origin, direction), out h, distance)) continue;
 				if (!got || h.distance < hit.distance) { hit = h; got = true; }
 			}
 			return got;
