@@ -26,7 +26,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void MainMenuOpensCreditsOptionsTheStripAndSurvival()
+	public void MainMenuOpensCreditsOptionsTheStripSurvivalAndTheFrontMenu()
 	{
 		Player p = Play.Start("MainMenu");
 		Assert.DoesNotContain("label UI Root/CreditsPanel/Label: Credits", p.Run("show"));
@@ -42,6 +42,9 @@ public class MenuTests
 		p.Run("wait 0.6");
 		Assert.Equal("test3", p.Scene());
 		Assert.Equal(0, LoadLevelInfo.GetLvlID());
+		p = Play.Start("MainMenu");
+		p.Run("click Button_Back", "wait 0.1");
+		Assert.Equal("SpecialMenu", p.Scene());
 	}
 
 	[Fact]

@@ -56,6 +56,7 @@ public static class MenuScenes
 		Btn("Button_Survival", ui, m, "StartSurvivalMode", 0, 0);
 		Btn("Button_Options", ui, m, "GotoOptions", 0, -100);
 		Btn("Button_Credits", ui, m, "StartCredits", 0, -200);
+		Btn("Button_Back", ui, m, "LoadSpecialMenu", -400, -300);
 		GameObject credits = Obj("CreditsPanel", ui, 0, 0, -10);
 		Label("Label", credits.transform, "Credits");
 		Btn("Button_CloseCredits", credits.transform, m, "EndCredits", 0, -300);
