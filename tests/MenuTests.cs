@@ -48,7 +48,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void TheStripShowsCardsAndATapOnAnUnlockedOneLoadsItsLevel()
+	public void TheStripShowsCardsDragsBetweenItsEndsAndATapOnAnUnlockedOneLoadsItsLevel()
 	{
 		Player p = Play.Start("SelectLevel", () => PlayerPrefs.SetInt("DiffLevelID", 3));
 		var show = p.Run("wait 0.1", "show");
@@ -65,6 +65,22 @@ public class MenuTests
 		Assert.Equal(3, LoadLevelInfo.GetLvlID());
 		p.Run("wait 0.6");
 		Assert.Equal("replicators", p.Scene());
+
+		// With eight cards the strip drags between its ends; a drag alone loads nothing, a tap replays the tutorial.
+		p = Play.Start("SelectLevel", () => PlayerPrefs.SetInt("DiffLevelID", 6));
+		p.Run("wait 0.1");
+		SelectLevelObject[] cards = Cards();
+		System.Func<int, float> pixelX = i => cards[i].transform.position.x * 384;
+		Assert.Equal(352, pixelX(7), 0);
+		p.Run("drag 0.9 0.5 0.2 0.5 0.5");
+		Assert.Equal(352, pixelX(7), 0);
+		p.Run("drag 0.2 0.5 0.9 0.5 0.5", "drag 0.2 0.5 0.9 0.5 0.5", "drag 0.2 0.5 0.9 0.5 0.5");
+		Assert.Equal("SelectLevel", p.Scene());
+		Assert.Equal(-352, pixelX(0), 0);
+		Assert.Contains("log: SET LEVEL ID 0", p.Run("tap 0.15 0.5", "show"));
+		Assert.Equal("loading", p.Scene());
+		p.Run("wait 0.6");
+		Assert.Equal("test3", p.Scene());
 
 		p = Play.Start("SelectLevel");
 		p.Run("wait 0.1", "click Button_Back");

@@ -5,7 +5,8 @@
 // by its orthographic "Camera" whose UICamera turns a tap into a click on the collider under it; buttons are also
 // clicked by name. SelectLevel: cards 300x400 in cells 320 apart (UIGrid), the strip shifted so that the last card
 // sits at the right edge: with DiffLevelID 0 card 0 is at tap 0.53 0.5 and the locked card 1 at tap 0.84 0.5; with
-// DiffLevelID 3 cards 2, 3, 4 are at 0.22, 0.53, 0.84.
+// DiffLevelID 3 cards 2, 3, 4 are at 0.22, 0.53, 0.84. The panel is a draggable strip: a card dragged sideways
+// moves it, between its first card at the left edge and its last at the right.
 using UnityEngine;
 using UnityEngine.StandIn;
 using static SceneKit;
@@ -70,6 +71,7 @@ public static class MenuScenes
 		select.rootCamera = ui.GetComponent<UIRoot>();
 		select.clipPanel = Add<UIPanel>("Panel", ui);
 		select.clipPanel.clipRange = new Vector4(0, 0, 1024, 420);
+		select.clipPanel.gameObject.AddComponent<UIDraggablePanel>().scale = new Vector3(1, 0, 0);
 		UIGrid grid = Add<UIGrid>("Grid", select.clipPanel.transform);
 		grid.cellWidth = 320;
 		select.gridArea = grid.gameObject;
@@ -177,6 +179,9 @@ public static class MenuScenes
 		Engine.RegisterPrefab("LevelCard", go => {
 			go.AddComponent<BoxCollider>().size = new Vector3(300, 400, 1);
 			go.AddComponent<UIButton>();
+			go.AddComponent<UIDragPanelContents>();
+			// A cell-wide background: the strip's bounds end at the cells' edges, where SelectLevelController puts them.
+			Add<UISprite>("Background", go.transform).transform.localScale = new Vector3(320, 400, 1);
 			SelectLevelObject card = go.AddComponent<SelectLevelObject>();
 			card.title = Label("Title", go.transform);
 			card.secondTitle = Label("SecondTitle", go.transform);

@@ -102,20 +102,31 @@ public class UISlider : MonoBehaviour {
 	}
 }
 
-// On a UI camera: the mouse button going down over a collider sends it OnPress(true); coming up sends OnPress(false),
-// then OnClick if still over the same object.
+// On a UI camera: the mouse button going down over a collider sends it OnPress(true); moving with the button down
+// sends it OnDrag(delta in pixels); coming up sends OnPress(false), then OnClick if still over the same object and
+// not dragged further than a few pixels.
 public class UICamera : MonoBehaviour {
+	const float ClickThreshold = 10f;   // pixels
+
 	GameObject mPressed;
+	Vector3 mPressPos, mLastPos;
 
 	void Update() {
+		Vector3 pos = Input.mousePosition;
 		if (Input.GetMouseButtonDown(0)) {
 			mPressed = Hit();
+			mPressPos = mLastPos = pos;
 			if (mPressed != null) mPressed.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		} else if (Input.GetMouseButton(0) && mPressed != null && pos != mLastPos) {
+			Vector3 delta = pos - mLastPos;
+			mLastPos = pos;
+			mPressed.SendMessage("OnDrag", new Vector2(delta.x, delta.y), SendMessageOptions.DontRequireReceiver);
 		} else if (Input.GetMouseButtonUp(0) && mPressed != null) {
 			GameObject go = mPressed;
 			mPressed = null;
 			go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
-			if (go != null && Hit() == go) go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+			if (go != null && Hit() == go && Vector3.Distance(pos, mPressPos) <= ClickThreshold)
+				go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		}
 	}
 

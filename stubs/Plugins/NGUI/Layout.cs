@@ -1,7 +1,8 @@
 // Stand-in for NGUI's layout parts: UIPanel (clipRange), UIRoot (scales its object so one local unit is one pixel under an
 // orthographic camera of size 1), UIAnchor (puts its object at a viewport point each frame), UITable (stacks its
-// active children), UIGrid (lines its active children up in cells), UIScrollBar, UIDraggablePanel (keeps its
-// contents inside the clip range, drives its scroll bar) and UIDragObject (moves its object on OnScroll).
+// active children), UIGrid (lines its active children up in cells), UIScrollBar, UIDraggablePanel (moves its
+// contents with a drag and keeps them inside the clip range, drives its scroll bar), UIDragPanelContents (hands its
+// object's drags to that panel) and UIDragObject (moves its object on OnScroll).
 using UnityEngine;
 
 public class UIPanel : MonoBehaviour {
@@ -121,6 +122,20 @@ public class UIScrollBar : MonoBehaviour {
 public class UIDraggablePanel : MonoBehaviour {
 	// The scroll bar that this panel keeps up to date with its contents.
 	public UIScrollBar verticalScrollBar;
+	// The axes that a drag moves the contents along and that keep them inside the clip range: (1, 0, 0) is a strip.
+	public Vector3 scale = Vector3.one;
+
+	// Moves the contents with a drag of delta screen pixels (as the camera that draws them sees it), then keeps them
+	// inside the clip range.
+	public void Drag(Vector2 delta) {
+		Camera cam = NGUITools.FindCameraForLayer(gameObject.layer);
+		if (cam == null || transform.parent == null) return;
+		float z = cam.WorldToViewportPoint(transform.position).z;
+		Vector3 from = transform.parent.InverseTransformPoint(cam.ScreenToWorldPoint(new Vector3(0f, 0f, z)));
+		Vector3 to = transform.parent.InverseTransformPoint(cam.ScreenToWorldPoint(new Vector3(delta.x, delta.y, z)));
+		MoveRelative(Vector3.Scale(to - from, scale));
+		RestrictWithinBounds(true);
+	}
 
 	// The contents' rectangle in the panel's local space.
 	Bounds bounds { get { return NGUIMath.CalculateRelativeWidgetBounds(transform, transform); } }
@@ -132,8 +147,8 @@ public class UIDraggablePanel : MonoBehaviour {
 		if (p == null || p.clipRange.z <= 0f || p.clipRange.w <= 0f) return false;
 		Bounds b = bounds;
 		Vector4 c = p.clipRange;
-		float dx = Constrain(b.min.x, b.max.x, c.x - c.z * 0.5f, c.x + c.z * 0.5f, false);
-		float dy = Constrain(b.min.y, b.max.y, c.y - c.w * 0.5f, c.y + c.w * 0.5f, true);
+		float dx = scale.x == 0f ? 0f : Constrain(b.min.x, b.max.x, c.x - c.z * 0.5f, c.x + c.z * 0.5f, false);
+		float dy = scale.y == 0f ? 0f : Constrain(b.min.y, b.max.y, c.y - c.w * 0.5f, c.y + c.w * 0.5f, true);
 		if (dx == 0f && dy == 0f) return false;
 		MoveRelative(new Vector3(dx, dy, 0f));
 		return true;
@@ -178,6 +193,13 @@ public class UIDraggablePanel : MonoBehaviour {
 		}
 		verticalScrollBar.barSize = view / content;
 		verticalScrollBar.scrollValue = (b.max.y - (c.y + c.w * 0.5f)) / (content - view);
+	}
+}
+
+public class UIDragPanelContents : MonoBehaviour {
+	void OnDrag(Vector2 delta) {
+		UIDraggablePanel panel = NGUITools.FindInParents<UIDraggablePanel>(gameObject);
+		if (enabled && panel != null) panel.Drag(delta);
 	}
 }
 
