@@ -21,7 +21,7 @@ public class BallBounce : MonoBehaviour {
 		// Calculate our acceleration and velocities
 		float dt = Time.fixedDeltaTime * timescale;
 
-		float forces = -9.81f * dt;		// Gravity
+		float forces = -9.81f;		// Gravity
 		// Going below ground pushes back in proportion to the depth, scaled by 1/mass.
 		if ( py < ground ) 
 			forces += spring * ( ground - py ) / mass;
