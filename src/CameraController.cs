@@ -68,21 +68,20 @@ public class CameraController : MonoBehaviour
 	
 	public void StartCombatCamera()
 	{
-		// With the right camera flag set camera2 is shown, but the particles go to camera1's arrow
-		// point; the next Update moves them to camera2's.
+		// With the right camera flag set camera2 is shown, and the particles go to its arrow point.
 		if(isCameraRight)
 		{
 			camera1.SetActiveRecursively(false);
 			camera2.SetActiveRecursively(true);
 			
-			parryParticles.position = camera1ArrowPoint.transform.position;
+			parryParticles.position = camera2ArrowPoint.transform.position;
 		}
 		else
 		{
 			camera1.SetActiveRecursively(true);
 			camera2.SetActiveRecursively(false);
 		
-			parryParticles.position = camera2ArrowPoint.transform.position;
+			parryParticles.position = camera1ArrowPoint.transform.position;
 		}
 		
 		cameraCinematic.SetActiveRecursively(false);
@@ -269,8 +268,8 @@ public class CameraController : MonoBehaviour
 			return;
 		}
 
-		// Roll around z for the hint; up and down both use 0, so they look alike. A swipe type not
-		// listed keeps the last angle.
+		// Roll around z for the hint, 45 degrees a swipe type. A swipe type not listed keeps the
+		// last angle.
 		switch(sType)
 		{
 			case SwipeType.left_to_right:
@@ -292,7 +291,7 @@ public class CameraController : MonoBehaviour
 				angleParryParticles = 135f;
 			break;
 			case SwipeType.down_to_up:
-				angleParryParticles = 0f;
+				angleParryParticles = 180f;
 			break;
 			case SwipeType.bottomLeft_To_upRight:
 				angleParryParticles = -135f;

@@ -358,6 +358,7 @@ public class CloseCombatManager : MonoBehaviour {
 			// A boss level always fights exactly one enemy, overriding the count derived from the
 			// level type.
 			numJaffas = 1;
+			statsNumJaffas = numJaffas;
 			enemyController.SetJaffaType(2);
 		} else if(IsArmored) {
 			enemyController.SetJaffaType(1);
@@ -1245,7 +1246,7 @@ public class CloseCombatManager : MonoBehaviour {
 				if(enemyController.swipeType == SwipeType.left_to_right && isDodgingRight ||
 					enemyController.swipeType == SwipeType.right_to_left && isDodgingLeft ||
 					enemyController.swipeType == SwipeType.upLeft_to_bottomRight && isDodgingRight ||
-					enemyController.swipeType == SwipeType.bottomRight_to_upLeft && isDodgingRight ||
+					enemyController.swipeType == SwipeType.bottomRight_to_upLeft && isDodgingLeft ||
 					enemyController.swipeType == SwipeType.up_to_down && (isDodgingRight || isDodgingLeft) ||
 					enemyController.swipeType == SwipeType.down_to_up && (isDodgingRight || isDodgingLeft) ||
 					enemyController.swipeType == SwipeType.topRight_to_bottomLeft && isDodgingLeft ||

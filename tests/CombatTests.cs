@@ -96,7 +96,7 @@ public class CombatTests
 			Assert.True(WindUp(p));
 			float life = M.lifePlayer;
 			int s = (int)Ctl("Jaffa").swipeType;
-			p.Do(how == "parry" ? Drag(Parry[s]) : string.Format(how, s == 3 || s == 4 ? "Left" : "Right"));
+			p.Do(how == "parry" ? Drag(Parry[s]) : string.Format(how, s >= 3 && s <= 5 ? "Left" : "Right"));
 			if (how == "parry")
 				break;
 			Assert.Equal(life, M.lifePlayer);
@@ -233,7 +233,7 @@ public class CombatTests
 		Fsm me = Graph("Tealc");
 		CloseCombatController enemy = Ctl("Jaffa");
 		Action<string> state = e => { me.Event("StartAgain"); me.Event("StartCombat"); me.Event(e); };
-		// A strike is dodged to the side it does not sweep to (vertical ones either way), else it costs full damage.
+		// A strike is dodged to the side it ends on (vertical ones either way), else it costs full damage.
 		for (int e = 0; e < 8; e++)
 			foreach (string side in new[] { "Left", "Right" }) {
 				state("Dodge" + side);
@@ -241,7 +241,7 @@ public class CombatTests
 				enemy.swipeType = (SwipeType)e;
 				m.lifePlayer = m.maxLifePlayer;
 				m.EnemyDoDagame();
-				bool dodged = side == "Right" ? e != 3 && e != 4 : e >= 2 && e <= 4 || e == 6;
+				bool dodged = side == "Right" ? e < 3 || e > 5 : e >= 2 && e <= 6;
 				Assert.Equal(dodged ? m.maxLifePlayer : m.maxLifePlayer - m.enemyDamage, m.lifePlayer);
 			}
 		// The fourth dodge in a row opens the slow-motion counter window.
@@ -282,12 +282,15 @@ public class CombatTests
 		Assert.Equal(life - 1 - m.playerDamage, m.lifeEnemy);
 	}
 
+	// Level 3 has two enemies: ten dodges for the bonus; the boss of level 5 fights alone: five.
 	[Theory]
-	[InlineData(true, 0, 10, 0, 400, 4)]
-	[InlineData(false, 1, 9, 7, 100, 7)]
-	public void WinBookkeeping(bool fullLife, int blocks, int dodges, int diff, int xp, int newDiff)
+	[InlineData(3, true, 0, 10, 0, 400, 4)]
+	[InlineData(3, false, 1, 9, 7, 100, 7)]
+	[InlineData(5, true, 0, 5, 0, 400, 6)]
+	public void WinBookkeeping(int level, bool fullLife, int blocks, int dodges, int diff, int xp, int newDiff)
 	{
-		Level(3, "test3", false, "PlayerExperience=100", "DiffLevelID=" + diff);	// two enemies: ten dodges for the bonus
+		Level(level, "test3", false, "PlayerExperience=100", "DiffLevelID=" + diff);
+		int needed = level == 5 ? 5 : 10;
 		CloseCombatManager m = M;
 		if (!fullLife)
 			m.lifePlayer -= 1;
@@ -295,8 +298,8 @@ public class CombatTests
 		CloseCombatManager.statsDodges = dodges;
 		m.EndGame(true);
 		Assert.Equal(LoadLevelInfo.LevelState.Win, LoadLevelInfo.GetLvlState());
-		Assert.Equal(new[] { fullLife, blocks == 0, dodges >= 10 }, new[] { LoadLevelInfo.GetTauri_0(), LoadLevelInfo.GetTauri_1(), LoadLevelInfo.GetTauri_2() });
-		Assert.Equal(10, LoadLevelInfo.GetTauri_2_Dodges());
+		Assert.Equal(new[] { fullLife, blocks == 0, dodges >= needed }, new[] { LoadLevelInfo.GetTauri_0(), LoadLevelInfo.GetTauri_1(), LoadLevelInfo.GetTauri_2() });
+		Assert.Equal(needed, LoadLevelInfo.GetTauri_2_Dodges());
 		Assert.Equal("EndLevel", LoadLevelInfo.GetLvlName());
 		UnityEngine.StandIn.Engine.Reset();	// saved: read back from the file
 		Assert.Equal(xp, PlayerPrefs.GetInt("PlayerExperience", 0));
@@ -325,6 +328,12 @@ public class CombatTests
 		Assert.Contains("active UI/Interface/DodgeLeft", shown);
 		Assert.Contains("label UI/Interface/BlockCount: 6", shown);
 		Assert.DoesNotContain("label UI/HintAttack: Swipe to hit the stunned enemy!", shown);
+		// The swipe hint turns with the strike: a rising one points the other way from a falling one.
+		Transform hint = GameObject.Find("ParryParticles").transform;
+		M.StartTutoParticles(SwipeType.up_to_down);
+		Quaternion down = hint.rotation;
+		M.StartTutoParticles(SwipeType.down_to_up);
+		Assert.Equal(180, Quaternion.Angle(down, hint.rotation), 1);
 	}
 
 	[Fact]
