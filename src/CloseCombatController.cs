@@ -190,7 +190,7 @@ public class CloseCombatController : MonoBehaviour {
 		// Only the first finger that is still moving and not yet used is examined each frame. The
 		// method returns for that finger even when its move is too short to count, so later
 		// fingers wait until the next frame.
-		for (int i=0; i<TouchControl2.nFingers;++i) {
+		for (int i=0; i<TouchControl2.k_NUM_FINGERS;++i) {
 			if (!TouchControl2.swipeDone[i]) {
 				if (TouchControl2.fingers != null && TouchControl2.fingers[i] != null) {
 					if (TouchControl2.fingers[i].phase == TouchPhase.Moved) {

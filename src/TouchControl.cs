@@ -94,10 +94,10 @@ public class TouchControl : MonoBehaviour
 				dataMouseFinger.startPositionViewport			= ScreenCoordsToViewport( dataMouseFinger.startPosition );
 				fingers[0]										= dataMouseFinger;				
 			}
-			else if ( Input.GetMouseButton(0) == true )
+			else if ( Input.GetMouseButton(0) == true && fingers[0] != null )
 			{				
-				// The delta is measured before position is overwritten. Because this branch reads
-				// fingers[0] directly, it depends on a press having been seen first.
+				// The delta is measured before position is overwritten. A button already held
+				// with no press seen first counts as no finger.
 				fingers[0].deltaPosition						= (Vector2)Input.mousePosition - fingers[0].position;
 				fingers[0].position								= Input.mousePosition;
 				fingers[0].positionViewport						= ScreenCoordsToViewport( fingers[0].position );

@@ -90,7 +90,7 @@ public class TouchControl2 : MonoBehaviour {
 				t.startPosition = t.position;
 				t.startPositionViewport = ScreenCoordsToViewport(t.startPosition);
 				fingers[0] = t;
-            } else if (Input.GetMouseButton(0)) {
+            } else if (Input.GetMouseButton(0) && fingers[0] != null) {
 				// if it was already a move, it stays a move; otherwise it is stationary until past the threshold distance
 				fingers[0].deltaPosition = (Vector2)Input.mousePosition - fingers[0].position;
 				fingers[0].deltaPositionViewport = ScreenCoordsToViewport(fingers[0].deltaPosition);
@@ -115,7 +115,7 @@ public class TouchControl2 : MonoBehaviour {
 		} // endif
 		
 		// This clears the swipe flag once a finger slot is freed, ended or cancelled.
-		for (int i=0; i < nFingers; i++) {
+		for (int i=0; i < k_NUM_FINGERS; i++) {
 			// reset active swipe flag if finger has been freed or phase is in ended/cancelled state
 			if (swipeDone[i]) {
 				
