@@ -53,9 +53,9 @@ public class SpecialMenuManager : MonoBehaviour
 		}
 		
 		
-		// Every device except this exact model string drops one quality level on each visit to
-		// this scene.
-		if (string.Compare(SystemInfo.deviceModel, "samsung GT-I9100") != 0)
+		// Every device except this exact model string drops one quality level, once a run, when
+		// this scene created the plugins object.
+		if (firstTimePluginsLoading && string.Compare(SystemInfo.deviceModel, "samsung GT-I9100") != 0)
 		{
 			QualitySettings.DecreaseLevel(true);
 		}

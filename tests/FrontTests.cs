@@ -122,7 +122,8 @@ public class FrontTests : IDisposable
 		Assert.Contains("url: http://www.facebook.com/officialstargatesg1", p.Run("click Facebook", "show"));
 	}
 
-	// The Plugins object is kept across loads: coming back neither makes a second one nor starts a second session.
+	// The Plugins object is kept across loads: coming back neither makes a second one, starts a second session
+	// nor lowers the quality again.
 	[Fact]
 	public void ReturningToSpecialMenuKeepsOnePluginsDirAndOneSession()
 	{
@@ -131,6 +132,7 @@ public class FrontTests : IDisposable
 		Assert.Equal("SpecialMenu", p.Scene());
 		Assert.Single(p.Do("where Plugins_Dir").Skip(1));
 		Assert.Single(FlurryAndroid.Sessions);
+		Assert.Equal(2, QualitySettings.GetQualityLevel());	// one level below Good, once a run
 	}
 
 	// Billing answers not purchased: nothing is unlocked and the screen stays.

@@ -65,6 +65,7 @@ namespace UnityEngine.StandIn {
 			Application.level = null;
 			Time.Reset();
 			Input.Reset();
+			QualitySettings.Reset();
 			PlayerPrefs.Unload();
 		}
 

@@ -117,6 +117,8 @@ namespace UnityEngine {
 		// Unity's six default levels run from Fastest (0) to Fantastic (5); a player starts at Good (3).
 		static int level = 3;
 		public static void DecreaseLevel(bool applyExpensiveChanges) { level = Math.Max(0, level - 1); }
+		public static int GetQualityLevel() { return level; }
+		internal static void Reset() { level = 3; }
 	}
 
 	// Editor scene-view drawing: a player never calls OnDrawGizmos, so it only keeps the settings.
