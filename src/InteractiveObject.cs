@@ -104,7 +104,11 @@ public class InteractiveObject : MonoBehaviour
 		{
 			if(type == InteractiveObjType.Children)
 			{
-				InteractiveObject parent = transform.parent.GetComponent<InteractiveObject>();
+				// The group is the nearest parent that holds an InteractiveObject.
+				Transform groupTransform = transform.parent;
+				while(groupTransform.GetComponent<InteractiveObject>() == null)
+					groupTransform = groupTransform.parent;
+				InteractiveObject parent = groupTransform.GetComponent<InteractiveObject>();
 				
 				return parent.goToDummy.position;
 			}

@@ -280,9 +280,14 @@ public class GalleryTests
 		Assert.Equal(GameStateMachine.Walk, State);
 		Assert.False(IconShown("Showcase"));
 		Assert.True(IconShown("Item_model") && IconShown("Item_sketch"));
+		// Set under a plain shelf inside the group, an item still walks to the group's point.
+		Transform shelf = new GameObject("Shelf").transform;
+		shelf.parent = Find("Showcase").transform;
+		Find("Item_sketch").transform.parent = shelf;
 		p.Run(TapIcon("Item_sketch"), "wait 3");
 		Assert.InRange(Find("Main Camera").transform.eulerAngles.y, 8, 12);
 		List<string> shown = p.Do("show");
+		Assert.DoesNotContain(shown, l => l.Contains("Exception"));
 		Assert.Contains("label RootMenuIphone(Clone)/Title: Sketchbook", shown);
 		Assert.DoesNotContain("active RootMenuIphone(Clone)/Button_iTunes", shown);
 		p.Run("click Button_Back", "wait 0.5");
