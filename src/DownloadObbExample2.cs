@@ -66,9 +66,9 @@ public class DownloadObbExample2 : MonoBehaviour
 			AssetBundle bundle = www.assetBundle;
 			log("aaaabundle "+bundle);
 		
-			// Reads the bundle name before checking the error, so a failed load reaches this line
-			// with no bundle.
-			log("bundle "+bundle.name);
+			// A failed load has no bundle, so its name is logged only when there is one.
+			if (bundle != null)
+				log("bundle "+bundle.name);
 		
 			if (www.error != null)
 			{

@@ -20,8 +20,8 @@ namespace HutongGames.PlayMaker.Actions
 			
 			closeCombatController.PlayAnimation("Anim_Player_Parry_Up");
 			
-			// For 0.15 s of real time the slow motion of a dodge window is kept, then it is reset
-			// to normal speed.
+			// For 0.15 s of game time (3 s of real time at the 0.05 time scale) the slow motion of
+			// the counter window is kept, then it is reset to normal speed.
 			parryTimer = 0.15f;
 		}
 
