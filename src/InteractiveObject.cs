@@ -105,10 +105,7 @@ public class InteractiveObject : MonoBehaviour
 			if(type == InteractiveObjType.Children)
 			{
 				// The group is the nearest parent that holds an InteractiveObject.
-				Transform groupTransform = transform.parent;
-				while(groupTransform.GetComponent<InteractiveObject>() == null)
-					groupTransform = groupTransform.parent;
-				InteractiveObject parent = groupTransform.GetComponent<InteractiveObject>();
+				InteractiveObject parent = NGUITools.FindInParents<InteractiveObject>(transform.parent.gameObject);
 				
 				return parent.goToDummy.position;
 			}
