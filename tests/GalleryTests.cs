@@ -9,7 +9,7 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
-// The gallery (issues 5 and 6), played through loadScene and Level28 with the host's commands.
+// The gallery, played through loadScene and Level28 with the host's commands.
 public class GalleryTests
 {
 	static readonly CultureInfo inv = CultureInfo.InvariantCulture;
@@ -227,7 +227,7 @@ public class GalleryTests
 		Assert.Equal("SpecialMenu", p.Scene());
 	}
 
-	// ---- issue 6 ----
+	// ---- interactive objects and what they open ----
 
 	[Fact]
 	public void IconsShowByDistanceViewAndCover()

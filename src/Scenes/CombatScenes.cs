@@ -198,7 +198,7 @@ public static class CombatScenes
 		m.suckingBallGhoaulParticle = Particles("SuckingBall", fx);
 	}
 
-	// Tealc's graph (notes/G4.md section 0): the state names the actions and the manager test.
+	// Tealc's graph: the state names the actions and the manager test.
 	static void PlayerGraph(Fsm f)
 	{
 		State(f, "wait", null, "StartCombat:Idle");
