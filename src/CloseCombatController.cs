@@ -232,8 +232,7 @@ public class CloseCombatController : MonoBehaviour {
 			phi = (360.0f + phi - 45.0f) % 360.0f; // range [0, 360)
 			// 3 calc sector: floored, so phi in [0, 22.5) wraps to 7 (bottomLeft_To_upRight)
 			int swipeTypeId = ((int)Mathf.Floor((phi - 22.5f) / 45.0f) + 8) % 8;
-			SwipeType st = (SwipeType)swipeTypeId;
-			return st;
+			return (SwipeType)swipeTypeId;
 		}
 		
 		return SwipeType.none;

@@ -247,7 +247,7 @@ public class CloseCombatManager : MonoBehaviour {
 
 		int totalXP = PlayerPrefs.GetInt("PlayerExperience", 0);
 		// Integer division: 2999 experience is still level 2.
-		playerLevel = (int)(totalXP/1000);
+		playerLevel = totalXP/1000;
 
 		// The level id cycles through six types; type 5 is a boss, and enemy count grows with
 		// type: type 0 or 1 gives 1 enemy, type 2 or 3 gives 2, type 4 gives 3.
@@ -261,7 +261,7 @@ public class CloseCombatManager : MonoBehaviour {
 		qteTutorialDone = (PlayerPrefs.GetInt("QteTutoDone", 0) == 1 ? true : false);
 
 		IsBoss = (levelType == 5 ? true : false);		
-		numJaffas = (int)(levelType/2) + 1;
+		numJaffas = levelType/2 + 1;
 
 		//STATS INFO
 		statsNumJaffas = numJaffas;
@@ -388,7 +388,7 @@ public class CloseCombatManager : MonoBehaviour {
 		parryQTEBag.Add(0,1);
 		// The bag holds one 0 and twenty 5s, so roughly one parry in 21 draws a value of 3 or less
 		// and starts a QTE; the rest play a normal parry.
-		parryQTEBag.Add(5,(int)(20));
+		parryQTEBag.Add(5,20);
 
 		if(!isSurvival) {
 
@@ -1054,7 +1054,7 @@ public class CloseCombatManager : MonoBehaviour {
 		int totalXP = PlayerPrefs.GetInt("PlayerExperience", 0);
 		totalXP += 100;
 		PlayerPrefs.SetInt("PlayerExperience", totalXP);
-		playerLevel = (int)(totalXP/1000);
+		playerLevel = totalXP/1000;
 
 		statsLevel = (int)playerLevel;
 		statsXP = totalXP;
@@ -1326,8 +1326,7 @@ public class CloseCombatManager : MonoBehaviour {
 	
 	public void DoRibbonAttack() {
 		playerFSM.Fsm.Event("ribbon_get");
-		Vector3 point = new Vector3(0, 0, 2.643f);
-		enemyCharacter.transform.localPosition = point;
+		enemyCharacter.transform.localPosition = new Vector3(0, 0, 2.643f);
 
 		panelInterface.enabled = false;
 
@@ -1546,7 +1545,7 @@ public class CloseCombatManager : MonoBehaviour {
 			bool tauri2 = (statsBlocks == 0);
 			bool tauri3 = (statsDodges >= statsNumJaffas*5);
 
-			LoadLevelInfo.SetTauri(tauri1, tauri2, tauri3, (int)(statsNumJaffas*5));
+			LoadLevelInfo.SetTauri(tauri1, tauri2, tauri3, statsNumJaffas*5);
 
 			int totalXP = PlayerPrefs.GetInt("PlayerExperience", 0);
 
@@ -1597,14 +1596,11 @@ public class CloseCombatManager : MonoBehaviour {
 			GenerateBag();
 		}
 		
-		int atkID = attackBag.Next();
-		
-		return atkID;
+		return attackBag.Next();
 	}
 
 	public void GenerateBag() {
-		int levelID = (int)enemyLevel;
-		GenerateBag(levelID);
+		GenerateBag((int)enemyLevel);
 	}
 	
 	public void GenerateBag(int levelID) {

@@ -177,10 +177,9 @@ public class GolfGame : MonoBehaviour {
 		
 		ballMarkerInstance = null;
 		
-		Bounds tempBounds = bullsEyeBase.renderer.bounds;
 		// The scoring radius is taken from 67% of the target's rendered height; a 3-unit-tall
 		// target gives a radius of about 1.0.
-		Vector3 bulEyeBaseScale = tempBounds.size*0.67f;
+		Vector3 bulEyeBaseScale = bullsEyeBase.renderer.bounds.size*0.67f;
 		bullsEyeRadius = bulEyeBaseScale.y/2;
 		bullsEyeBorderDistance = Vector3.Distance(bullsEyeBorder.transform.position, bullsEyeBase.transform.position);
 		bullsEyeCenter = bullsEyeBase.transform.position;
@@ -698,8 +697,7 @@ public class GolfGame : MonoBehaviour {
 				isFillDirectionUp = true;
 			}
 		}
-		Vector3 targetPos = Vector3.Lerp(fillLeftPos, fillRightPos, fillDirectionPercent);
-		leftArrowFillDirection.transform.position = targetPos;
+		leftArrowFillDirection.transform.position = Vector3.Lerp(fillLeftPos, fillRightPos, fillDirectionPercent);
 	
 	}
 	
@@ -729,8 +727,7 @@ public class GolfGame : MonoBehaviour {
 				isForceUp = true;
 			}
 		}
-		float fillAmount =  Mathf.Lerp(0.57f, 0.89f, currentForcePercent);
-		forceMeterFill.fillAmount = fillAmount;
+		forceMeterFill.fillAmount = Mathf.Lerp(0.57f, 0.89f, currentForcePercent);
 	}
 	
 	bool isLeftPressed;

@@ -46,8 +46,7 @@ public class LoadLevelManager : MonoBehaviour {
 			if (m_timer >= 0.5f)
 			{
 				
-				string origName = LoadLevelInfo.GetLvlName();				
-				Application.LoadLevel(origName);
+				Application.LoadLevel(LoadLevelInfo.GetLvlName());
 			}
 		}
 	}

@@ -378,7 +378,7 @@ public class ReplicatorsManager : MonoBehaviour
 			GameObject aux = NGUITools.AddChild(replicatorParent,prefabReplicator);
 			ReplicatorController aux2 = aux.GetComponent<ReplicatorController>();
 			aux2.repManager = this;
-			aux2.attackType = (int)urand.Range(0, 13);
+			aux2.attackType = urand.Range(0, 13);
 			aux2.InitReplicator(m_totalTime);
 			// Subtracting keeps the leftover time, so spawns stay on schedule. At most one
 			// replicator spawns per frame.

@@ -160,8 +160,7 @@ public class SelectLevelController : MonoBehaviour
 		} 
 		else if (secondary_id != 5 && secondary_id != 0)
 		{
-			int randomSecuence = Random.Range(0,2);
-			newElement.levelType = randomSecuence;
+			newElement.levelType = Random.Range(0,2);
 		}
 	}
 	

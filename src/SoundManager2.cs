@@ -116,14 +116,14 @@ public class SoundManager2 : MonoBehaviour
 	public void DoParrySound()
 	{
 		int max =hitsParry.Length;
-		int rand = (int)urand.Range(0,max-1);
+		int rand = urand.Range(0,max-1);
 		PlaySpecificSound(hitsParry[rand],0.8f);
 	}
 
 	public void DoDamageSound()
 	{
 		int max =hits.Length;
-		int rand = (int)urand.Range(0,max-1);
+		int rand = urand.Range(0,max-1);
 		PlaySpecificSound(hits[rand],0.65f);
 	}
 
@@ -132,28 +132,28 @@ public class SoundManager2 : MonoBehaviour
 	public void StartSwipe()
 	{
 		int max =attackSound.Length;
-		int rand = (int)urand.Range(0,max-1);
+		int rand = urand.Range(0,max-1);
 		PlaySpecificSound(attackSound[rand]);
 	}
 
 	public void StartPlayerDamage()
 	{
 		int max =playerDamage.Length;
-		int rand = (int)urand.Range(0,max-1);
+		int rand = urand.Range(0,max-1);
 		PlaySpecificSound(playerDamage[rand]);
 	}
 
 	public void StartEnemyTalk()
 	{
 		int max =enemyTalk.Length;
-		int rand = (int)urand.Range(0,max-1);
+		int rand = urand.Range(0,max-1);
 		PlaySpecificSound(enemyTalk[rand]);
 	}
 
 	public void StartFlash()
 	{
 		int max =flash.Length;
-		int rand = (int)urand.Range(0,max-1);
+		int rand = urand.Range(0,max-1);
 		PlaySpecificSound(flash[rand]);
 	}
 

@@ -8,10 +8,7 @@ public class SplashScreenVideo : MonoBehaviour {
 		base64EncodedPublicKey = "YOUR_GOOGLE_PLAY_PUBLIC_KEY";	
 		IABAndroid.init(base64EncodedPublicKey);
 		
-		string strGameDemo;
-		strGameDemo = "VALRALIN_ZENVATEC_IPAD.mp4";
-		
-		Handheld.PlayFullScreenMovie(strGameDemo, Color.black, FullScreenMovieControlMode.CancelOnInput);
+		Handheld.PlayFullScreenMovie("VALRALIN_ZENVATEC_IPAD.mp4", Color.black, FullScreenMovieControlMode.CancelOnInput);
 		
 		Application.LoadLevel("SpecialMenu");
 	}

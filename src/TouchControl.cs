@@ -46,8 +46,7 @@ public class TouchControl : MonoBehaviour
 				bit |= 1 << (touch.fingerId & 0x1F);						// Store the finger ids as a bit pattern to iterate over later to detect fingers being removed
 				if ( fingers[touch.fingerId] == null )
 				{
-					TouchMouse dataNewFinger = new TouchMouse();					
-					fingers[touch.fingerId] = dataNewFinger;
+					fingers[touch.fingerId] = new TouchMouse();
 				}
 		
 				//copy data from Input.Touch to our own structure

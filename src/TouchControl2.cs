@@ -47,8 +47,7 @@ public class TouchControl2 : MonoBehaviour {
 				// index the array; for example, ids 0 and 3 give mask 0b1001.
 				validTouches = validTouches | (1 << tch.fingerId);
 				if (fingers[tch.fingerId] == null) {
-					TouchMouse2 t = new TouchMouse2();
-					fingers[tch.fingerId] = t;
+					fingers[tch.fingerId] = new TouchMouse2();
 				}
 				fingers[tch.fingerId].position = tch.position;
 				fingers[tch.fingerId].positionViewport = ScreenCoordsToViewport(fingers[tch.fingerId].position);
