@@ -11,15 +11,15 @@ public class AnimatedOffsetTexture : MonoBehaviour {
 	public int iterationNumber = 5;
 	
 	
-	Vector2 originalOffset =  Vector2.zero;
-	float waitToUpdateCurrent;	
+	Vector2 currentOffset =  Vector2.zero;
+	float updateInterval;	
 
 	bool sendEvent = true;
 	
 	Material material;
 	
 	/// <summary>
-	/// waitToUpdate acts as the countdown; waitToUpdateCurrent keeps the configured interval it
+	/// waitToUpdate acts as the countdown; updateInterval keeps the configured interval it
 	/// resets to.
 	/// </summary>
 	void Awake(){
@@ -31,7 +31,7 @@ public class AnimatedOffsetTexture : MonoBehaviour {
 			material = meshRenderer.materials[ materialIndex ];
 		}
 		
-		waitToUpdateCurrent	= waitToUpdate;
+		updateInterval	= waitToUpdate;
 	}
 	
 	void Update(){
@@ -42,11 +42,11 @@ public class AnimatedOffsetTexture : MonoBehaviour {
 
 			if(waitToUpdate == 0)
 			{	
-				waitToUpdate = waitToUpdateCurrent;
+				waitToUpdate = updateInterval;
 				// Steps add up. With an offset of (0.25, 0) and 5 iterations, it ends at (1.25,
 				// 0).
-				originalOffset +=  offset;
-				material.SetTextureOffset( "_MainTex", originalOffset );
+				currentOffset +=  offset;
+				material.SetTextureOffset( "_MainTex", currentOffset );
 				iterationNumber--;
 			}
 		}

@@ -53,9 +53,8 @@ public class BookInteraction : MonoBehaviour
 		}
 		
 				
-		float amt = 0;
 		// 1.5 page positions per second; back-button closing is 7 times faster.
-		amt = Time.deltaTime * 1.5f;
+		float amt = Time.deltaTime * 1.5f;
 		if(m_fastMovement)
 		{
 			amt *= 7f;

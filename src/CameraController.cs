@@ -140,7 +140,7 @@ public class CameraController : MonoBehaviour
 	/// </summary>
 	private void LateUpdate()
 	{
-		 bool flag = true;
+		 bool playIdle = true;
 		 
          if (this.camera1.active || this.camera2.active)
          {
@@ -153,12 +153,12 @@ public class CameraController : MonoBehaviour
                                  animation.Play("Anim_Cameras_Player_Dodge_Left_Start");
                                  animation.PlayQueued("Anim_Cameras_Player_Dodge_Left_Idle");
                          }
-                         flag = false;
+                         playIdle = false;
                  }
                  else if (lastFrameLeftDodge)
                  {
                          animation.CrossFade("Anim_Cameras_Player_Dodge_Left_End");
-                         flag = false;
+                         playIdle = false;
                  }
                  
                  if (isRightDodging)
@@ -168,18 +168,18 @@ public class CameraController : MonoBehaviour
                                  animation.Play("Anim_Cameras_Player_Dodge_Right_Start");
                                  animation.PlayQueued("Anim_Cameras_Player_Dodge_Right_Idle");
                          }
-                         flag = false;
+                         playIdle = false;
                  }
                  else if (lastFrameRightDodge)
                  {
                          animation.CrossFade("Anim_Cameras_Player_Dodge_Right_End");
-                         flag = false;
+                         playIdle = false;
                  }
          }
          else
          {
                  // While neither combat camera is active the idle animation is never forced.
-                 flag = false;
+                 playIdle = false;
          }
          
          this.lastFrameLeftDodge = isLeftDodging;
@@ -204,12 +204,12 @@ public class CameraController : MonoBehaviour
          
          // The idle camera clip plays only when no dodge clip was started and nothing else is
          // playing.
-         if (flag)
+         if (playIdle)
          {
-                 flag = !animation.isPlaying;
+                 playIdle = !animation.isPlaying;
          }
          
-         if (flag)
+         if (playIdle)
          {
                  animation.Play("Anim_Cameras_Idle");
                  // Sample applies the idle pose in this frame instead of the next.

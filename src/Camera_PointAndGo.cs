@@ -410,7 +410,7 @@ public class Camera_PointAndGo : MonoBehaviour {
 					Ray ray2D = Global.Instance.gameParams.camera2D.ScreenPointToRay(TouchControl.fingers[0].position);
 					RaycastHit hit2D;
 					Vector3 objTouch_3D = Vector3.zero;
-					if (Physics.Raycast(ray2D.origin, ray2D.direction,out hit2D,300))
+					if (Physics.Raycast(ray2D.origin, ray2D.direction,out hit2D,GameParams.k_RAYCASTMAXDIST))
 					{
 						if(hit2D.transform.gameObject != null){
 							
@@ -421,7 +421,7 @@ public class Camera_PointAndGo : MonoBehaviour {
 							RaycastHit floorHit;
 							// The walk target is the floor point under the object's GoToDummyPos,
 							// not the point that was tapped.
-							if(Physics.Raycast(selectedObj.GoToDummyPos,Vector3.down,out floorHit,300, 1 << GameParams.floorLayer)){
+							if(Physics.Raycast(selectedObj.GoToDummyPos,Vector3.down,out floorHit,GameParams.k_RAYCASTMAXDIST, 1 << GameParams.floorLayer)){
 		              			objTouch_3D = floorHit.point;
 		            		}
       
@@ -453,7 +453,7 @@ public class Camera_PointAndGo : MonoBehaviour {
 						Ray ray = camera.ScreenPointToRay(TouchControl.fingers[0].position);
 						RaycastHit hit;
 			
-						if (Physics.Raycast(ray.origin, ray.direction, out hit,300, GameParams.globalMask)){
+						if (Physics.Raycast(ray.origin, ray.direction, out hit,GameParams.k_RAYCASTMAXDIST, GameParams.globalMask)){
 
 							if(hit.transform.gameObject.layer == GameParams.triggerLayer){
 								hit.transform.gameObject.SendMessage("PlayerUseTrigger",this);
@@ -463,13 +463,12 @@ public class Camera_PointAndGo : MonoBehaviour {
 							else if(hit.transform.gameObject.layer == GameParams.wallLayer){
 								
 								RaycastHit floorHit;
-								float dist = Global.Instance.gameParams.WallDistance;
 								// A wall hit steps back WallDistance along the ray, then drops
 								// down onto the floor or a fake collider.
-								Vector3 pos = hit.point - (ray.direction) * dist;
+								Vector3 pos = hit.point - (ray.direction) * Global.Instance.gameParams.WallDistance;
 
 								int floorMask = 1 << GameParams.floorLayer | 1 << GameParams.fakeColLayer;
-								if(Physics.Raycast(pos,Vector3.down,out floorHit,300, floorMask)){
+								if(Physics.Raycast(pos,Vector3.down,out floorHit,GameParams.k_RAYCASTMAXDIST, floorMask)){
 			              			touch_3D = floorHit.point;
 			            		}
 								
@@ -492,9 +491,7 @@ public class Camera_PointAndGo : MonoBehaviour {
 		}
 		
 		if( mMomentum.magnitude > 0.005f){
-			Vector3 newAxis = new Vector3();
-			
-			newAxis = SpringDampen(ref mMomentum, 9, Time.deltaTime);
+			Vector3 newAxis = SpringDampen(ref mMomentum, 9, Time.deltaTime);
 			
 			transform.eulerAngles = transform.eulerAngles - newAxis;
 
@@ -527,7 +524,7 @@ public class Camera_PointAndGo : MonoBehaviour {
 						
 						timerToStartFollow = Mathf.Min(timerToStartFollow,k_CAM_TIMETOSTARTFOLLOW_ONPATH);
 						
-						NavMeshHit navHit = new NavMeshHit();
+						NavMeshHit navHit;
 						
 						// SamplePathPosition returns false when the path goes on beyond 0.5 units.
 						// navHit is then a point 0.5 ahead, and the body turns toward it over 2 s.

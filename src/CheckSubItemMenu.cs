@@ -78,9 +78,7 @@ public class CheckSubItemMenu : MonoBehaviour
 			
 			UILabel myUILabel= target.GetComponentInChildren<UILabel>();
 			
-			string inputString = myUILabel.processedText;
-			
-			string[] lines = inputString.Split(new char[] {'\n'});
+			string[] lines = myUILabel.processedText.Split(new char[] {'\n'});
 			
 			// Places the lower block one line below the last line of the label. For example, 3
 			// lines with scale.x 20 gives y = -(3+1)*20 = -80.

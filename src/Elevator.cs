@@ -28,9 +28,9 @@ public class Elevator : MonoBehaviour
 		
 		// Moves the grandparent of the player, which must exist, and turns it a quarter turn to
 		// face into the elevator.
-		Transform myTranform = Global.Instance.gameParams.Player.transform.parent.parent.gameObject.transform;
-		myTranform.position = InGoToDummyPosition.position;
-		myTranform.localEulerAngles = new Vector3(myTranform.localEulerAngles.x , myTranform.localEulerAngles.y + 90 , myTranform.localEulerAngles.z);
+		Transform playerRoot = Global.Instance.gameParams.Player.transform.parent.parent.gameObject.transform;
+		playerRoot.position = InGoToDummyPosition.position;
+		playerRoot.localEulerAngles = new Vector3(playerRoot.localEulerAngles.x , playerRoot.localEulerAngles.y + 90 , playerRoot.localEulerAngles.z);
 	}
 void Update () 
 {

@@ -143,11 +143,11 @@ public class EndLevelManager : MonoBehaviour
 				}
 		
 		//Next button stuff
-		int currentLevelID = PlayerPrefs.GetInt("DiffLevelID", 0);
-		int newLevelID = LoadLevelInfo.GetLvlID();
+		int maxLevelID = PlayerPrefs.GetInt("DiffLevelID", 0);
+		int playedLevelID = LoadLevelInfo.GetLvlID();
 		// When the played level is the highest unlocked one, or in survival mode, there is no next
 		// level to offer.
-		if (newLevelID == currentLevelID || lvlState == LoadLevelInfo.LevelState.Survival)
+		if (playedLevelID == maxLevelID || lvlState == LoadLevelInfo.LevelState.Survival)
 		{
 			nextLevelButton.SetActiveRecursively (false);
 			nextLevelButton.collider.enabled = false;
@@ -162,7 +162,7 @@ public class EndLevelManager : MonoBehaviour
 		// totalTauriTime works as a countdown; -10 marks it done so this block runs only once.
 		if (totalTauriTime >= 0f)
 		{
-			for (int i = 0; i < 10; i++)
+			for (int i = 0; i < TouchControl2.k_NUM_FINGERS; i++)
 			{
 				if (TouchControl2.fingers[i] == null)
 					continue;
@@ -210,10 +210,10 @@ public class EndLevelManager : MonoBehaviour
 			if (totalTauriTime <= 0f)
 			{
 				//Next button stuff
-				int currentLevelID = PlayerPrefs.GetInt("DiffLevelID", 0);
-				int newLevelID = LoadLevelInfo.GetLvlID();
+				int maxLevelID = PlayerPrefs.GetInt("DiffLevelID", 0);
+				int playedLevelID = LoadLevelInfo.GetLvlID();
 				buttonsPanel.SetActiveRecursively(true);
-				if (newLevelID == currentLevelID || lvlState == LoadLevelInfo.LevelState.Survival)
+				if (playedLevelID == maxLevelID || lvlState == LoadLevelInfo.LevelState.Survival)
 				{
 					nextLevelButton.SetActiveRecursively (false);
 				}

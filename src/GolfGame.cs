@@ -629,14 +629,14 @@ public class GolfGame : MonoBehaviour {
 
 		// Turns the arrow temporarily by up to ±5 degrees from the direction meter (0.5 gives no
 		// change), fires, then restores the arrow's angle.
-		Vector3 costume = fireArrow.transform.eulerAngles;
-		Vector3 euler = costume;
+		Vector3 originalAngles = fireArrow.transform.eulerAngles;
+		Vector3 euler = originalAngles;
 		euler.y += (fillDirectionPercent-0.5f)*10.0f;
 		fireArrow.transform.eulerAngles = euler;
 		// Force runs from 24 at 0% to 34.2 at 100%.
-		float maxForce = 24+(34-23.8f)*currentForcePercent;
-		golfInstance.GetComponent<GolfBall>().FireBall(maxForce, fireArrow.transform.right);
-		fireArrow.transform.eulerAngles = costume;
+		float force = 24+(34-23.8f)*currentForcePercent;
+		golfInstance.GetComponent<GolfBall>().FireBall(force, fireArrow.transform.right);
+		fireArrow.transform.eulerAngles = originalAngles;
 		SetState(GolfStateMachine.FollowBall);
 	}
 	

@@ -271,8 +271,7 @@ public class InteractiveObject : MonoBehaviour
 				break;
 		}
 		
-		Vector3 iconPosRaw = Vector3.zero;
-		iconPosRaw = Global.Instance.gameParams.PlayerCamera.WorldToViewportPoint(iconDummy.position);
+		Vector3 iconPosRaw = Global.Instance.gameParams.PlayerCamera.WorldToViewportPoint(iconDummy.position);
 		
 		iconAnchor.relativeOffset.x = iconPosRaw.x;
 		iconAnchor.relativeOffset.y = iconPosRaw.y;
@@ -419,36 +418,36 @@ public class InteractiveObject : MonoBehaviour
 				bool isFirst = true;
 				foreach(SubItem subitem in item.subItems)
 				{
-					GameObject gameObject = null;
+					GameObject subItemObject = null;
 				
 					if(Global.Instance.gameParams.isIpad)
-						gameObject = NGUITools.AddChild(menu.Table.gameObject, Global.Instance.gameParams.SubItem);
+						subItemObject = NGUITools.AddChild(menu.Table.gameObject, Global.Instance.gameParams.SubItem);
 					else
-						gameObject = NGUITools.AddChild(menu.Table.gameObject, Global.Instance.gameParams.SubItemIphone);
+						subItemObject = NGUITools.AddChild(menu.Table.gameObject, Global.Instance.gameParams.SubItemIphone);
 					
-					gameObject.name = gameObject.name + " " + idx;
+					subItemObject.name = subItemObject.name + " " + idx;
 					
 					idx++;
 					
-					MenuSubItemLocator subMenu = gameObject.GetComponent<MenuSubItemLocator>();
+					MenuSubItemLocator subMenu = subItemObject.GetComponent<MenuSubItemLocator>();
 					subMenu.Title.text = subitem.title;
 					subMenu.Description.text = subitem.description;
 				
-					UICheckbox check = gameObject.GetComponent<UICheckbox>();
+					UICheckbox check = subItemObject.GetComponent<UICheckbox>();
 					// A single sub-item is pre-checked and its collider and sprite are turned off,
 					// so it cannot be toggled.
 					if(item.subItems.Count == 1)
 					{
 						check.startsChecked = isFirst;
 					
-						gameObject.GetComponent<BoxCollider>().enabled = false;
-						gameObject.GetComponentInChildren<UISprite>().enabled = false;
+						subItemObject.GetComponent<BoxCollider>().enabled = false;
+						subItemObject.GetComponentInChildren<UISprite>().enabled = false;
 					}
 				
 					// Sharing the table as radio root makes the sub-items mutually exclusive.
 					check.radioButtonRoot = menu.Table.transform;
 					
-					gameObject.transform.parent = menu.Table.transform;
+					subItemObject.transform.parent = menu.Table.transform;
 					
 					NGUITools.SetActive(subMenu.Tween, false);
 				}
@@ -461,8 +460,7 @@ public class InteractiveObject : MonoBehaviour
 				OpenTeaserUrl teaser = new OpenTeaserUrl();
 				StartCoroutine(teaser.LaunchVideo());
 				
-				GameManager g = Global.Instance.gameManager;
-				if(g != null)
+				if(Global.Instance.gameManager != null)
 				{
 					// Walking resumes only when a game manager exists.
 					GameManager.SetWalkState(0.2f);

@@ -23,8 +23,7 @@ public class ItemsDataBase
 		}
 		
 		TextAsset xml = Resources.Load ("Items") as TextAsset;
-		string mixedString = xml.text;
-		string itemsString = System.Text.UTF8Encoding.UTF8.GetString(System.Text.UTF8Encoding.UTF8.GetBytes(mixedString));
+		string itemsString = System.Text.UTF8Encoding.UTF8.GetString(System.Text.UTF8Encoding.UTF8.GetBytes(xml.text));
 		
 		var doc = new XmlDocument();
 		// No resolver, so external DTDs or entities in the XML are never fetched.

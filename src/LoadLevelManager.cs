@@ -9,23 +9,23 @@ public class LoadLevelManager : MonoBehaviour {
 	void Awake () {
 		UIRoot root = GetComponent<UIRoot>();	
 		
-		int orig = (Screen.height % 768);
-		int orig2 = (Screen.height % 640);
+		int remainder = (Screen.height % 768);
+		int remainder2 = (Screen.height % 640);
 		
 		root.manualHeight = Screen.height;
 		
-		if (orig == 0)
+		if (remainder == 0)
 		{
 			root.manualHeight = 768;
 		}
-		else if (orig2 == 0)
+		else if (remainder2 == 0)
 		{
 			root.manualHeight = 640;
 		}
 		
-		string origName = LoadLevelInfo.GetLvlName();					
+		string levelName = LoadLevelInfo.GetLvlName();					
 		
-		if(origName == "EndLevel")
+		if(levelName == "EndLevel")
 		{
 			bgTexture.enabled = false;
 		}

@@ -54,11 +54,11 @@ public class OnEndClip : MonoBehaviour {
 		// lookup.
 		component.toCall.Add(funcToCall,objToCall);
 		
-		AnimationEvent endClipEvent = new AnimationEvent();
-		endClipEvent.time = time;
-		endClipEvent.functionName = "PlayEvent";
-		endClipEvent.stringParameter = funcToCall;
-		component.animation[animToPlay].clip.AddEvent(endClipEvent);
+		AnimationEvent clipEvent = new AnimationEvent();
+		clipEvent.time = time;
+		clipEvent.functionName = "PlayEvent";
+		clipEvent.stringParameter = funcToCall;
+		component.animation[animToPlay].clip.AddEvent(clipEvent);
 	}
 	
 	/// <summary>

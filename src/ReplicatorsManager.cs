@@ -375,11 +375,11 @@ public class ReplicatorsManager : MonoBehaviour
 		
 		if(m_timer >= appearingTime)
 		{
-			GameObject aux = NGUITools.AddChild(replicatorParent,prefabReplicator);
-			ReplicatorController aux2 = aux.GetComponent<ReplicatorController>();
-			aux2.repManager = this;
-			aux2.attackType = urand.Range(0, 13);
-			aux2.InitReplicator(m_totalTime);
+			GameObject replicatorObject = NGUITools.AddChild(replicatorParent,prefabReplicator);
+			ReplicatorController replicator = replicatorObject.GetComponent<ReplicatorController>();
+			replicator.repManager = this;
+			replicator.attackType = urand.Range(0, 13);
+			replicator.InitReplicator(m_totalTime);
 			// Subtracting keeps the leftover time, so spawns stay on schedule. At most one
 			// replicator spawns per frame.
 			m_timer -= appearingTime;
@@ -405,14 +405,14 @@ public class ReplicatorsManager : MonoBehaviour
 			bool isHit = false;
 			// Replicator colliders must be on layer 15, and their parent must carry a
 			// ReplicatorController.
-			int mask = 1 << 15;
+			int replicatorMask = 1 << 15;
 			RaycastHit hitInfo;
 
-            if (Physics.Raycast(ray, out hitInfo, float.PositiveInfinity, mask))
+            if (Physics.Raycast(ray, out hitInfo, float.PositiveInfinity, replicatorMask))
             {
-				ReplicatorController aux = hitInfo.transform.parent.GetComponent<ReplicatorController>();
+				ReplicatorController hitReplicator = hitInfo.transform.parent.GetComponent<ReplicatorController>();
 				// Only when DoDamage returns true is the replicator counted and exploded.
-				isHit = aux.DoDamage();
+				isHit = hitReplicator.DoDamage();
                 if (isHit)
                 {
                     DestroyReplicator(hitInfo.transform.parent);
@@ -430,10 +430,10 @@ public class ReplicatorsManager : MonoBehaviour
 		}
 		
 		// This raycast runs even without a touch, so the weapon keeps facing the aim marker.
-		int mask2 = 1 << LayerMask.NameToLayer("Background");
+		int backgroundMask = 1 << LayerMask.NameToLayer("Background");
 		RaycastHit backgroundInfo;
 		
-		if(Physics.Raycast(ray, out backgroundInfo, float.PositiveInfinity, mask2))
+		if(Physics.Raycast(ray, out backgroundInfo, float.PositiveInfinity, backgroundMask))
 		{
 			weaponDir.LookAt(backgroundInfo.point);
 			

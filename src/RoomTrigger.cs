@@ -18,9 +18,6 @@ public class RoomTrigger : MonoBehaviour
 	{
 	    if (player.collider == collider)
 		{
-	        Dictionary<string, string> sendDic = new Dictionary<string, string>();
-			sendDic.Add(roomName, timeInRoom.ToString());
-			
 			// Only the first entry records the room; later entries just restart the timer.
 			if (!GameManager.visitedRooms.Contains(roomName)) {
 				GameManager.visitedRooms.Add(roomName);

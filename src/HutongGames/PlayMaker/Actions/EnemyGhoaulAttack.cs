@@ -13,7 +13,7 @@ namespace HutongGames.PlayMaker.Actions
 	{
 		private CloseCombatController closeCombatController;
 		int oldDirection = -1;
-		bool damageDone = false;
+		bool particlesStarted = false;
 
 		public override void OnEnter()
 		{
@@ -49,7 +49,7 @@ namespace HutongGames.PlayMaker.Actions
 			closeCombatController.combatManager.soundManager.StartEnemySpecialIntro();
 
 			oldDirection = direction;
-			damageDone = false;
+			particlesStarted = false;
 		}
 		
 		public override void OnUpdate()
@@ -72,25 +72,25 @@ namespace HutongGames.PlayMaker.Actions
 				}
 			}
 			else{
-				// Here the flag only guards the particle start. Each direction starts at its own
-				// point in the clip: 0.6, 0.62 or 0.58.
-				if(!damageDone){
+				// Each direction starts its particles once, at its own point in the clip: 0.6, 0.62
+				// or 0.58.
+				if(!particlesStarted){
 					if(oldDirection == 0 && closeCombatController.GetAnimNormalizedTime() >= 0.6f)
 					{
 						closeCombatController.StartParticleGhoaulAttack(oldDirection);
-						damageDone = true;
+						particlesStarted = true;
 					}
 					else if(oldDirection == 1 && closeCombatController.GetAnimNormalizedTime() >= 0.62f)
 					{
 						//ParticlesLeftToRight
 						closeCombatController.StartParticleGhoaulAttack(oldDirection);
-						damageDone = true;
+						particlesStarted = true;
 					}
 					else if(oldDirection == 2 && closeCombatController.GetAnimNormalizedTime() >= 0.58f)
 					{
 						//ParticlesRightToLeft
 						closeCombatController.StartParticleGhoaulAttack(oldDirection);
-						damageDone = true;
+						particlesStarted = true;
 					}
 				}
 			}

@@ -10,11 +10,11 @@ namespace HutongGames.PlayMaker.Actions
 	[Tooltip("Player Dodge state.")]
 	public class PlayerDodge : FsmStateAction
 	{
-		private float floatVar;
+		private float dodgeTimer;
 		
 		private CloseCombatController closeCombatController;
 		
-		private string stringVariable;
+		private string oldEventName;
 		
 		private bool isBeingPressed;
 		
@@ -33,9 +33,9 @@ namespace HutongGames.PlayMaker.Actions
 			// The triggering event sets the mode: "DodgePressed" only keeps the current dodge
 			// alive, any other event starts a new dodge, and events other than "DodgeLeft" go
 			// right.
-			this.stringVariable = ((base.Fsm.LastTransition != null) ? base.Fsm.LastTransition.EventName : "START");
+			this.oldEventName = ((base.Fsm.LastTransition != null) ? base.Fsm.LastTransition.EventName : "START");
 			
-			if(this.stringVariable == stringDodgePressed)
+			if(this.oldEventName == stringDodgePressed)
 			{
 				isBeingPressed = true;
 			}
@@ -44,9 +44,9 @@ namespace HutongGames.PlayMaker.Actions
 				isBeingPressed = false;
 				closeCombatController = base.Owner.GetComponent<CloseCombatController>();
 				
-				floatVar = 0f;
+				dodgeTimer = 0f;
 				
-				if(this.stringVariable == stringDodgeLeft)
+				if(this.oldEventName == stringDodgeLeft)
 				{
 					closeCombatController.CrossfadeAnimation("Anim_Player_Dodge_Left_Start", 0.2f);
 					
@@ -78,11 +78,11 @@ namespace HutongGames.PlayMaker.Actions
 				CameraController.isRightDodging = true;
 			}
 			
-			floatVar += Time.deltaTime * CloseCombatManager.timeScale;
+			dodgeTimer += Time.deltaTime * CloseCombatManager.timeScale;
 			
 			// A dodge ends after 1.2 s in total, or after 0.7 s once the dodge is no longer being
 			// pressed.
-			if(floatVar > 1.2f || (!isBeingPressed && floatVar > 0.7f))
+			if(dodgeTimer > 1.2f || (!isBeingPressed && dodgeTimer > 0.7f))
 			{
 				if(isLeft)
 				{
