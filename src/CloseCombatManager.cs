@@ -1032,7 +1032,7 @@ public class CloseCombatManager : MonoBehaviour {
 		playerFSM.Fsm.Event("StopCombat");
 		enemyFSM.Fsm.Event("StopCombat");
 
-		int rnd = global::UnityEngine.Random.Range(0, 2);
+		int rnd = UnityEngine.Random.Range(0, 2);
 
 		if(rnd == 0) {
 			playerController.PlayAnimationReseat("Anim_Cinematic_NPC_Dead_Tealc");

@@ -470,7 +470,6 @@ public class GolfGame : MonoBehaviour {
 			
 			pauseButton.SetActiveRecursively(true);
 			
-			pauseButton.SetActiveRecursively(true);
 			if(ballMarkerInstance != null)
 				NGUITools.Destroy(ballMarkerInstance);
 			ballMarkerInstance = null;
@@ -723,7 +722,7 @@ public class GolfGame : MonoBehaviour {
 			currentForcePercent -= speed;
 			if(currentForcePercent <= 0)
 			{
-				currentForcePercent = -currentForcePercent;;
+				currentForcePercent = -currentForcePercent;
 				isForceUp = true;
 			}
 		}

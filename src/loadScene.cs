@@ -3,10 +3,6 @@ using System.Collections;
 
 public class loadScene : MonoBehaviour 
 {
-	public loadScene() 
-	{		
-	}
-	
 	// Update is called once per frame
 	void Update () 
 	{	

@@ -3,10 +3,6 @@ using System.Collections;
 
 public class loadSceneMinigolf : MonoBehaviour 
 {
-	public loadSceneMinigolf() 
-	{		
-	}
-	
 	// Update is called once per frame
 	void Update () 
 	{	

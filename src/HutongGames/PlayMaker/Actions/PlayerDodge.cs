@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Runtime.CompilerServices;
 
 namespace HutongGames.PlayMaker.Actions
 {
