@@ -23,9 +23,7 @@ public class LoadLevelManager : MonoBehaviour {
 			root.manualHeight = 640;
 		}
 		
-		string levelName = LoadLevelInfo.GetLvlName();					
-		
-		if(levelName == "EndLevel")
+		if(LoadLevelInfo.GetLvlName() == "EndLevel")
 		{
 			bgTexture.enabled = false;
 		}
